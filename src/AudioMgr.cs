@@ -49,7 +49,7 @@ public class AudioMgr : MonoBehaviour
     /// <param name="audioType"></param>
     public void PlayAudio(AudioType audioType,bool noPuase)
     {
-        if (audioType == AudioType.None)
+        if (audioType == AudioType.无)
         {
             return;
         }

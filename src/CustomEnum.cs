@@ -85,6 +85,7 @@ public enum RoleStatusType
     冰冻 = 0,
     黄油 = 1,
     魅惑 = 2,
+    正常 = 3,
 }
 [System.Serializable]
 public enum RoleTypeType
@@ -121,7 +122,7 @@ public enum SimResType
     木头 = 2,
     石头 = 3,
     能量 = 4,
-
+    空 = 5,
 }
 [System.Serializable]
 public enum SimRoleType

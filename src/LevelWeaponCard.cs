@@ -78,8 +78,8 @@ public class LevelWeaponCard : MonoBehaviour
         {
             levelRoleWeapon_String.weaponBody = bodyDrop.resultList[0];
         }
-        // An empty chance field counts as 0; other text is parsed as a whole number.
-        levelRoleWeapon_String.equipWeaponChance = (equipWeaponChanceText.text == "" ? 0 : int.Parse(equipWeaponChanceText.text));
+        // An empty chance field counts as 0; other text is parsed as a number.
+        levelRoleWeapon_String.equipWeaponChance = (equipWeaponChanceText.text == "" ? 0 : float.Parse(equipWeaponChanceText.text));
     }
     /// <summary>
     /// Removes this weapon from the owning enemy card's lists and destroys it; a card the owner
