@@ -22,13 +22,24 @@ public class Shell
     public static void Frames(int n) { for (int i = 0; i < n; i++) EngineLoop.RunFrame(FrameTime); }
     public static void Wait(float seconds) => Frames((int)Math.Round(seconds / FrameTime));
 
-    /// <summary>Object by '/'-separated names from a scene root; inactive objects are found too.</summary>
+    /// <summary>
+    /// Object by '/'-separated names from a scene root; inactive objects are found too. "name#N" is the
+    /// N-th (from 0) of several objects of that name under one parent.
+    /// </summary>
     public static GameObject Find(string path)
     {
-        var parts = path.Trim('/').Split('/', 2);
-        var root = EngineLoop.Roots.FirstOrDefault(r => r.name == parts[0]);
-        if (root == null || parts.Length == 1) return root;
-        return root.transform.Find(parts[1])?.gameObject;
+        var level = EngineLoop.Roots.Select(r => r.transform).ToList();
+        Transform found = null;
+        foreach (var part in path.Trim('/').Split('/'))
+        {
+            int hash = part.LastIndexOf('#');
+            int n = hash > 0 && int.TryParse(part.Substring(hash + 1), out var i) ? i : 0;
+            var name = hash > 0 && part.Substring(hash + 1).All(char.IsDigit) ? part.Substring(0, hash) : part;
+            found = level.Where(t => t.name == name).Skip(n).FirstOrDefault();
+            if (found == null) return null;
+            level = found.Cast<Transform>().ToList();
+        }
+        return found?.gameObject;
     }
 
     static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;

@@ -35,7 +35,7 @@ namespace UnityEngine
             return IsSerializableClass(t);
         }
         static bool IsSerializableClass(Type t) =>
-            t.IsClass && !t.IsAbstract && !t.IsGenericTypeDefinition && t.IsDefined(typeof(SerializableAttribute), false)
+            t.IsClass && !t.IsAbstract && !t.IsGenericTypeDefinition && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t)
             && !typeof(Delegate).IsAssignableFrom(t) && !(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>));
 
         static object NewInstance(Type t) =>

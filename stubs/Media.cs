@@ -155,7 +155,7 @@ namespace UnityEngine
         public void SetTrigger(string name) => EnterOn(name);
         void EnterOn(string param)
         {
-            var s = states.FirstOrDefault(x => x.enterOn == param);
+            var s = states.FirstOrDefault(x => x.enterOn == param && param != "");
             if (s != null && s != current) Play(s.name);
         }
 
@@ -169,7 +169,7 @@ namespace UnityEngine
         /// <summary>Advances the current state; events whose time is passed call the named method on this object's behaviours.</summary>
         internal void Tick(float dt)
         {
-            if (current == null) { if (defaultState != null) Play(defaultState); if (current == null) return; }
+            if (current == null) { if (!string.IsNullOrEmpty(defaultState)) Play(defaultState); if (current == null) return; }
             var state = current;
             float from = stateTime, to = stateTime + dt * speed;
             stateTime = to;
@@ -181,7 +181,7 @@ namespace UnityEngine
                 if (current != state || destroyed) return;
             }
             if (to < state.length) return;
-            if (state.next != null) Play(state.next);
+            if (!string.IsNullOrEmpty(state.next)) Play(state.next);
             else if (state.loop) stateTime = to - state.length;
         }
     }
