@@ -83,7 +83,7 @@ public static partial class Scenes
         mgr.waveContent = B.Ui("波数列表", canvas).gameObject;
         B.Button(canvas, "添加波数", mgr, "AddWave");
         var demo = MultiSelect(canvas, "多选下拉");
-        demo.optionList = new List<string> { "选择全部" }.Concat(Enum.GetNames(typeof(SimResType))).ToList();
+        demo.optionList = new List<string> { "选择全部", "黄金", "食物", "木头", "石头", "能量" };
 
         EngineLoop.creatingAssets = true;
         var weapon = B.Ui("LevelWeaponCard", null);

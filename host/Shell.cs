@@ -197,11 +197,11 @@ public class Shell
             case float f: return f.ToString("0.###", CultureInfo.InvariantCulture);
             case Spine.Skeleton sk: return $"{{skin={sk.skinName}, color={sk.color}, slots=[{string.Join(", ", sk.slots.Select(x => x.name + ":" + x.color))}]}}";
             case MaterialPropertyBlock mb: return $"{{_FillColor={mb.GetColor("_FillColor")}, _FillPhase={Format(mb.GetFloat("_FillPhase"), 0)}}}";
-            case IList l: return depth > 2 ? $"[{l.Count} items]" : "[" + string.Join(", ", l.Cast<object>().Select(x => Format(x, depth + 1))) + "]";
+            case IList l: return depth > 6 ? $"[{l.Count} items]" : "[" + string.Join(", ", l.Cast<object>().Select(x => Format(x, depth + 1))) + "]";
         }
         var t = v.GetType();
         if (t.IsPrimitive || t.IsEnum || t.Namespace == "UnityEngine") return Convert.ToString(v, CultureInfo.InvariantCulture);
-        if (depth > 2) return "{...}";
+        if (depth > 6) return "{...}";
         return "{" + string.Join(", ", Fields(v).Select(f => f.Item1 + "=" + Format(f.Item2, depth + 1))) + "}";
     }
 }

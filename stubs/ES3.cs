@@ -7,7 +7,7 @@ using UnityEngine;
 
 public static class ES3
 {
-    static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
+    static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
     static string FullPath(string filePath) => Path.Combine(Application.persistentDataPath, filePath);
 
