@@ -18,7 +18,7 @@ public static partial class Assets
         l0.levelRewardRole = new List<RoleAbConf> { Roles["向日葵守护者"], Roles["咔咔"] };
 
         var l1 = Level("大地图", new[] { GameMode.PVZ大地图 },
-            (5, "僵尸", 3, W(("普通帽子", 50), ("近战武器", 50))), (30, "僵尸", 4, W(("路障帽子", 100))));
+            (5, "僵尸", 3, W(("普通帽子", 50), ("近战武器", 50))), (20, "僵尸", 4, W(("路障帽子", 100))));
         l1.startSimRes = Res((SimResType.食物, 400));
         l1.levelRewardRole = new List<RoleAbConf> { Roles["兔兔机枪射手"] };
 
@@ -52,12 +52,12 @@ public static partial class Assets
         Endless = B.Asset<LevelEndlessConf>("Level/Endless/0", e =>
         {
             e.levelName = "无尽模式";
-            e.levelTimeAdd = 30;
+            e.levelTimeAdd = 6;
             e.levelLvAdd = 2;
             e.endlessWaveList = new List<EndlessWave>
             {
-                new EndlessWave { levelMaxLv = 2, levelTime = 5, levelRoleList = new List<RoleAbConf> { Roles["低阶史莱姆"], Roles["僵尸"] }, levelWeaponList = new List<WeaponConf> { Weapons["普通帽子"], Weapons["近战武器"] } },
-                new EndlessWave { levelMaxLv = 4, levelTime = 40, levelRoleList = new List<RoleAbConf> { Roles["僵尸"] }, levelWeaponList = Weapons.Values.ToList() },
+                new EndlessWave { levelMaxLv = 2, levelTime = 2, levelRoleList = new List<RoleAbConf> { Roles["低阶史莱姆"], Roles["僵尸"] }, levelWeaponList = new List<WeaponConf> { Weapons["普通帽子"], Weapons["近战武器"] } },
+                new EndlessWave { levelMaxLv = 3, levelTime = 6, levelRoleList = new List<RoleAbConf> { Roles["僵尸"] }, levelWeaponList = Weapons.Values.ToList() },
             };
         });
 

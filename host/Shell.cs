@@ -65,9 +65,9 @@ public class Shell
                 case "enter": Pointer(rest, true, "OnPointerEnter"); break;
                 case "exit": Pointer(rest, false, "OnPointerExit"); break;
                 case "press": Pointer(rest, true, "OnPointerDown"); break;
-                case "release": Pointer(rest, true, "OnPointerUp"); break;
+                case "release": Pointer(rest, false, "OnPointerUp"); break;
                 case "drag": Drag(string.Join(" ", args.Take(args.Length - 2)), Num(args[^2]), Num(args[^1])); break;
-                case "mouse": Mouse(Num(args[0]), Num(args[1])); Frames(1); break;
+                case "mouse": Move(Num(args[0]), Num(args[1])); Frames(1); break;
                 case "button": Input.SetMouseButton(int.Parse(args[0]), args[1] == "down"); Frames(1); break;
                 case "axis":
                     if (args[0].StartsWith("Joystick"))
@@ -99,14 +99,38 @@ public class Shell
         EventSystem.current.pointerOver = null;
     }
 
+    GameObject pressed;
+    bool dragging;
+
     /// <summary>Sends pointer events to the object, or the nearest parent that handles them, as the EventSystem does.</summary>
-    static void Pointer(string path, bool over, params string[] events)
+    void Pointer(string path, bool over, params string[] events)
     {
         var go = Need(path);
-        EventSystem.current.pointerOver = over ? go : null;
-        Input.mousePosition = go.transform.position;
+        if (over)
+        {
+            EventSystem.current.pointerOver = go;
+            Input.mousePosition = go.transform.position;
+        }
         foreach (var e in events) Send(go, e);
+        if (events.Contains("OnPointerDown")) { pressed = go; dragging = false; }
+        if (events.Contains("OnPointerUp")) Release();
         Frames(1);
+    }
+
+    /// <summary>The pointer moving while pressed drags what it was pressed on.</summary>
+    void Move(float x, float y)
+    {
+        Mouse(x, y);
+        if (pressed == null) return;
+        if (!dragging) { Send(pressed, "OnBeginDrag"); dragging = true; }
+        Send(pressed, "OnDrag");
+    }
+
+    void Release()
+    {
+        if (dragging && pressed != null) Send(pressed, "OnEndDrag");
+        pressed = null;
+        dragging = false;
     }
 
     static void Send(GameObject go, string method)
@@ -123,18 +147,13 @@ public class Shell
         }
     }
 
+    /// <summary>Press on the object, move the pointer to the world point (drag), release.</summary>
     void Drag(string path, float x, float y)
     {
-        var go = Need(path);
-        EventSystem.current.pointerOver = go;
-        Input.mousePosition = go.transform.position;
-        Send(go, "OnBeginDrag");
-        Frames(1);
-        Mouse(x, y);
-        Send(go, "OnDrag");
+        Pointer(path, true, "OnPointerDown");
+        Move(x, y);
         Frames(2);
-        Send(go, "OnEndDrag");
-        Frames(1);
+        Pointer(path, false, "OnPointerUp");
     }
 
     void Tree(string path)
@@ -200,7 +219,7 @@ public class Shell
             case IList l: return depth > 6 ? $"[{l.Count} items]" : "[" + string.Join(", ", l.Cast<object>().Select(x => Format(x, depth + 1))) + "]";
         }
         var t = v.GetType();
-        if (t.IsPrimitive || t.IsEnum || t.Namespace == "UnityEngine") return Convert.ToString(v, CultureInfo.InvariantCulture);
+        if (t.IsPrimitive || t.IsEnum || t.IsValueType && t.Namespace == "UnityEngine") return Convert.ToString(v, CultureInfo.InvariantCulture);
         if (depth > 6) return "{...}";
         return "{" + string.Join(", ", Fields(v).Select(f => f.Item1 + "=" + Format(f.Item2, depth + 1))) + "}";
     }
