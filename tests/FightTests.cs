@@ -156,4 +156,177 @@ public class FightTests : HostTest
         Assert.True(GameMgr.instance.isGameEnd);
         Assert.False(Find("Canvas/胜利").activeSelf);
     }
+
+    [Fact]
+    public void IAmZombiePlacesGearedZombiesOnTheRightHalfAndTheBoundaryRemovesThem()
+    {
+        Fight(5);
+        Assert.Equal(3, Team("team1").Count(r => r.GetComponent<RoleCo>().isPlaced));
+        Assert.True(GridMgr.instance.GetGridByGridPos(new Vector2(1, 1)).haveRole);
+        Assert.True(Find("Grid/红线小").activeSelf);
+        Choose();
+        Assert.Equal(new[] { "无", "普通帽子", "路障帽子" }, Find<Dropdown>("Canvas/帽子").options.Select(o => o.text));
+        Run("pick Canvas/帽子 2");
+        Assert.Equal(new[] { "50", "25" }, Find("Canvas/帽子/信息/花费").transform.Cast<Transform>().Select(t => t.Find("花费数值").GetComponent<TMPro.TMP_Text>().text));
+        Run("drag " + HandCard("僵尸") + " " + Tile(3, 4));
+        Assert.Empty(Team("team2"));
+        Run("drag " + HandCard("僵尸") + " " + Tile(7, 4), "wait 0.5");
+        var zombie = Assert.Single(Team("team2"));
+        Assert.Equal("路障帽子", zombie.GetComponent<RoleCo>().roleWeaponCo.roleWeaponList.Single().name);
+        Assert.Equal(100, zombie.GetComponent<RoleCo>().roleAbCo.roleAb.armor);
+        Assert.Equal((400f, 175f), (Stock(SimResType.食物), Stock(SimResType.木头)));
+        Run("click Canvas/速度", "wait 9");
+        Assert.False(zombie);
+        Assert.False(GameMgr.instance.isGameEnd);
+        NoErrors();
+    }
+
+    [Fact]
+    public void MapModesShowOrHideTheExtraRowsAndTheSimPart()
+    {
+        Fight(1);
+        Assert.True(Find("Grid/行6").activeSelf);
+        Assert.Equal(7 * 12, GridMgr.instance.GridList.Count);
+        Assert.False(Find("Sim").activeSelf);
+        Fight(0);
+        Assert.False(Find("Grid/行6").activeSelf);
+        Assert.Equal(5 * 11, GridMgr.instance.GridList.Count);
+        Fight(2);
+        Assert.True(Find("Sim").activeSelf);
+        Assert.False(Find("Grid/行5").activeSelf);
+    }
+
+    [Fact]
+    public void TheShovelRemovesAPlacedUnitAndNothingElse()
+    {
+        Fight(0);
+        Choose("兔兔豌豆射手");
+        Run("drag " + HandCard("兔兔豌豆射手") + " " + Tile(1, 1), "wait 0.5", "drag Canvas/铲子 " + Tile(2, 1), "wait 0.1");
+        Assert.Single(Team("team1"));
+        Assert.True(PropertyMgr.Instance._property == null);
+        Run("drag Canvas/铲子 " + Tile(1, 1), "wait 0.1");
+        Assert.Empty(Team("team1"));
+        Assert.False(GridMgr.instance.GetGridByGridPos(new Vector2(1, 1)).haveRole);
+        NoErrors();
+    }
+
+    [Fact]
+    public void SunGuardPickupsFlyIntoTheStock()
+    {
+        Fight(0, "向日葵守护者");
+        Choose("向日葵守护者");
+        Run("drag " + HandCard("向日葵守护者") + " " + Tile(1, 1), "wait 5.6");
+        float food = Stock(SimResType.食物);
+        var pickup = Find("Temp/资源");
+        Assert.True(pickup.activeSelf);
+        Run("wait 1");
+        Assert.False(pickup.activeSelf);
+        Assert.InRange(Stock(SimResType.食物) - food, 1, 25);
+        NoErrors();
+    }
+
+    [Fact]
+    public void SpeedButtonCyclesAndPauseFreezesAnimatorsWavesAndCooldowns()
+    {
+        Fight(0);
+        Choose("兔兔豌豆射手");
+        Run("drag " + HandCard("兔兔豌豆射手") + " " + Tile(1, 1), "click Canvas/速度");
+        Assert.Equal((2f, 3f), (GameMgr.instance.gameSpeed, Time.timeScale));
+        Assert.True(Find("Canvas/速度/加速").activeSelf);
+        Run("click Canvas/速度");
+        Assert.True(GameMgr.instance.isGamePaused);
+        Assert.True(Find("Canvas/速度/暂停").activeSelf);
+        var anim = Find<Animator>("Roles/兔兔豌豆射手/role/player");
+        float time = EnemyMgr.Instance.time, cd = Find<CardCo>(HandCard("兔兔豌豆射手")).cd;
+        Run("wait 2");
+        Assert.Equal(0, anim.speed);
+        Assert.Equal(time, EnemyMgr.Instance.time);
+        Assert.Equal(cd, Find<CardCo>(HandCard("兔兔豌豆射手")).cd);
+        Run("click Canvas/速度", "wait 1");
+        Assert.Equal((1f, 1f), (GameMgr.instance.gameSpeed, anim.speed));
+        Assert.False(GameMgr.instance.isGamePaused);
+        Assert.True(EnemyMgr.Instance.time > time);
+        NoErrors();
+    }
+
+    [Fact]
+    public void CameraTweensToTheBigViewAndPansWithKeysAndJoystick()
+    {
+        Fight(1);
+        Choose();
+        var cam = Camera.main;
+        Run("click Canvas/视角", "wait 0.2");
+        Assert.InRange(cam.orthographicSize, 7.1f, 10.9f);
+        Run("wait 0.5");
+        Assert.Equal(11, cam.orthographicSize, 3);
+        Assert.True(Find("Canvas/摇杆").activeSelf);
+        float x = cam.transform.position.x;
+        Run("axis Horizontal 1", "wait 0.3");
+        Assert.True(cam.transform.position.x > x + 1);
+        Run("axis Horizontal 0", "axis JoystickVertical -1", "wait 0.3");
+        Assert.True(cam.transform.position.y < -5);
+        Run("axis JoystickVertical 0", "click Canvas/视角", "wait 0.6");
+        Assert.Equal(7, cam.orthographicSize, 3);
+        NoErrors();
+    }
+
+    [Fact]
+    public void SoundsPlayOnPooledPlayersThatPauseWithTheGame()
+    {
+        Fight(0);
+        Choose("兔兔豌豆射手");
+        Run("drag " + HandCard("兔兔豌豆射手") + " " + Tile(1, 1), "click Canvas/速度", "click Canvas/速度");
+        var players = All<AudioCo>("Temp");
+        var place = players.Single(p => p.audioSource.clip.name == "放置角色");
+        Assert.True(place.gameObject.activeSelf);
+        Assert.False(place.audioSource.isPlaying);
+        Run("wait 1");
+        Assert.True(place.gameObject.activeSelf);
+        Run("click Canvas/速度", "wait 1");
+        Assert.False(place.gameObject.activeSelf);
+        AudioMgr.Instance.PlayAudio(AudioType.爆炸);
+        Assert.Contains(All<AudioCo>("Temp").Single(p => p.gameObject.activeSelf), players);
+        NoErrors();
+    }
+
+    /// <summary>Places 咔咔 a few tiles in front of the first enemy of level 0 and waits for its theft.</summary>
+    RoleDropCardCo StealAnEnemy()
+    {
+        Fight(0, "咔咔");
+        Choose("咔咔");
+        Run("click Canvas/速度", "wait 2");
+        var enemy = Team("team2").First();
+        int row = (int)System.Math.Round((4 - enemy.transform.position.y) / 2);
+        Run("drag " + HandCard("咔咔") + " " + Tile(2, row));
+        for (int i = 0; i < 600 && All<RoleDropCardCo>("Temp").Count == 0; i++) Run("wait 0.1");
+        Run("click Canvas/速度", "click Canvas/速度", "wait 0.2");
+        Assert.False(enemy);
+        return All<RoleDropCardCo>("Temp").Single();
+    }
+
+    [Fact]
+    public void StolenCardBlinksThenExpires()
+    {
+        var card = StealAnEnemy();
+        Assert.Equal("低阶史莱姆", card.roleAbConf.roleName);
+        Assert.True(card.gameObject.activeSelf);
+        Run("wait 9.5");
+        Assert.True(DG.Tweening.DOTween.IsTweening(card.GetComponent<CanvasGroup>()));
+        Run("wait 3");
+        Assert.False(card.gameObject.activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void StolenCardPlacesItsUnitForFree()
+    {
+        var card = StealAnEnemy();
+        float food = Stock(SimResType.食物);
+        Run("wait 1", "drag Temp/RoleDropCard " + Tile(1, 4), "wait 0.5");
+        var slime = Assert.Single(Team("team1"), r => r.name == "低阶史莱姆").GetComponent<RoleCo>();
+        Assert.True(slime.isPlaced);
+        Assert.Equal(food, Stock(SimResType.食物));
+        Assert.False(card.gameObject.activeSelf);
+        NoErrors();
+    }
 }

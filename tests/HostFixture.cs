@@ -64,6 +64,9 @@ public abstract class HostTest : IDisposable
     protected static string Tile(int col, int row) => $"{Scenes.TileX(col)} {Scenes.TileY(row)}";
 
     protected static GameObject Find(string path) => Shell.Find(path);
+    /// <summary>Components of type T on the object and everything under it, inactive included.</summary>
+    protected static List<T> All<T>(string path) => Below(Find(path).transform).Select(t => t.GetComponent<T>()).Where(c => c != null).ToList();
+    static IEnumerable<Transform> Below(Transform t) => new[] { t }.Concat(t.Cast<Transform>().SelectMany(Below));
     protected static T Find<T>(string path) => Shell.Find(path).GetComponent<T>();
 
     protected void NoErrors() => Assert.DoesNotContain(Log, l => l.StartsWith("Exception") || l.StartsWith("Error") || l.StartsWith("error"));
