@@ -69,5 +69,5 @@ public abstract class HostTest : IDisposable
     static IEnumerable<Transform> Below(Transform t) => new[] { t }.Concat(t.Cast<Transform>().SelectMany(Below));
     protected static T Find<T>(string path) => Shell.Find(path).GetComponent<T>();
 
-    protected void NoErrors() => Assert.DoesNotContain(Log, l => l.StartsWith("Exception") || l.StartsWith("Error") || l.StartsWith("error"));
+    protected void NoErrors() => Assert.False(Log.Any(l => l.StartsWith("Exception") || l.StartsWith("Error") || l.StartsWith("error")), string.Join("\n", Log.Where(l => l.StartsWith("Exception") || l.StartsWith("Error") || l.StartsWith("error")).Take(3)));
 }
