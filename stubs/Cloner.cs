@@ -116,7 +116,7 @@ namespace UnityEngine
             bool loading = EngineLoop.loadingScene;
             EngineLoop.loadingScene = true; // no lifecycle until the whole copy is placed
             EngineLoop.AddRoot(rootClone);
-            place?.Invoke(rootClone.transform);
+            (place ?? (t => { t.position = srcGo.transform.position; t.rotation = srcGo.transform.rotation; }))(rootClone.transform);
             EngineLoop.loadingScene = loading;
             foreach (var pair in map)
                 if (pair.Value is MonoBehaviour mb) EngineLoop.Register(mb);
