@@ -587,7 +587,7 @@ public class RoleMoveCo : MonoBehaviour
                 ChangeMaskInteraction(SpriteMaskInteraction.VisibleInsideMask, go);
             }
         }
-        else if (grid != null && grid.gridConf != null)
+        else if (_grid != null && _grid.gridConf != null)
         {
             ChangeMaskInteraction(SpriteMaskInteraction.None, go);
         }

@@ -727,7 +727,7 @@ public class RoleSkillCo : MonoBehaviour
     //武器爆炸
     public void WeaponBreakUp()
     {
-        for (int i = 0; i < roleCo.roleWeaponCo.roleWeaponList.Count; i++)//重置武器动画
+        for (int i = roleCo.roleWeaponCo.roleWeaponList.Count - 1; i >= 0; i--)//重置武器动画
         {
             if (roleCo.roleWeaponCo.roleWeaponList[i])
             {
