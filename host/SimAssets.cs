@@ -19,7 +19,7 @@ public static partial class Assets
         foreach (var (work, res, builds) in new[]
         {
             (SimWorkType.挖矿, SimResType.黄金, new[] { SimBuildType.金矿 }),
-            (SimWorkType.食物, SimResType.食物, new[] { SimBuildType.浆果丛, SimBuildType.牧场 }),
+            (SimWorkType.食物, SimResType.食物, new[] { SimBuildType.浆果丛 }),
             (SimWorkType.伐木, SimResType.木头, new[] { SimBuildType.树木 }),
             (SimWorkType.能量, SimResType.能量, new SimBuildType[0]),
         })
@@ -39,11 +39,11 @@ public static partial class Assets
         Worker("稻草工人", SimWorkType.挖矿, SimWorkType.食物, SimWorkType.伐木);
         Worker("伐木工人", SimWorkType.伐木);
 
-        foreach (var (name, age) in new[] { ("羊", 120f), ("牛", 180f) })
+        foreach (var (name, age, marry) in new[] { ("羊", 40f, 10f), ("牛", 60f, 15f) })
         {
             Animals[name] = B.Asset<AnimalConf>("Conf/Sim/Animal/" + name, a =>
             {
-                a.simAnimal = new SimAnimal(name, default, age, 1.5f, 20, 1);
+                a.simAnimal = new SimAnimal(name, default, age, 1.5f, marry, 1);
                 a.animalImg = B.Sprite(name);
             });
             var go = Resources.Register("SimAnimal/Prefab/" + name, B.Go(name));

@@ -57,7 +57,7 @@ public static partial class Scenes
         var costs = B.Ui("花费", info.transform);
         mgr.workerCostList = Enum.GetValues(typeof(SimResType)).Cast<SimResType>().Where(t => t != SimResType.空).Select(t => Badge(costs.transform, t)).ToList();
         var groups = B.Ui("工人组", panel.transform);
-        mgr.workerGroupList = new List<SimRoleGroup> { new SimRoleGroup { roleType = SimRoleType.空闲, ui = B.Tmp(groups.transform, "空闲").gameObject } };
+        mgr.workerGroupList = new List<SimRoleGroup> { new SimRoleGroup { roleType = SimRoleType.空闲, ui = B.Tmp(groups.transform, "空闲").gameObject, workerList = new List<GameObject>() } };
         foreach (var type in new[] { SimRoleType.金矿工, SimRoleType.农夫, SimRoleType.伐木工 })
         {
             var g = B.Ui(type.ToString(), groups.transform);
@@ -65,7 +65,7 @@ public static partial class Scenes
             B.Tmp(g.transform, "人数");
             B.Button(g.transform, "减", null, null);
             B.Button(g.transform, "加", null, null);
-            mgr.workerGroupList.Add(new SimRoleGroup { roleType = type, ui = g });
+            mgr.workerGroupList.Add(new SimRoleGroup { roleType = type, ui = g, workerList = new List<GameObject>() });
         }
         B.Button(panel.transform, "关闭", mgr, "CloseSimUIGo");
 

@@ -44,7 +44,8 @@ public partial class SimMgr : MonoBehaviour
         GenBuildCard();
         // 符合游戏机制的生成人物的卡牌
         GenSimRoleCard();
-
+        // 工人分组的加减按钮
+        InitWorkerGroup();
     }
 
     // Update is called once per frame
@@ -59,6 +60,8 @@ public partial class SimMgr : MonoBehaviour
         UpdateWorkerInfo();
         // 实时更新建造卡牌的cd
         UpdateSimBuildCardListCD();
+        // 实时更新工人分组的人数
+        UpdateWorkerGroup();
     }
 }
 /// <summary>

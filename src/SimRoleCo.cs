@@ -195,15 +195,15 @@ public class SimRoleCo : MonoBehaviour
                     float currentNum = simRole.simRoleAb.workNumList.FirstOrDefault(_work => SimMgr.Instance.WorkToRes(_work.simWorkType) == carrySimRes[i].simResType).workNum;
                     float returnNum = target.GetComponent<SimBuildCo>().simBuildConf.simBuild.simBuildReturnResList.FirstOrDefault(_res => _res.simResType == carrySimRes[i].simResType).resNum;
                     float getNum = 0;
-                    // Takes the full work amount when the building holds enough, otherwise the
-                    // difference, e.g. work 5, left 3 gives 2.
+                    // Takes the full work amount when the building holds enough, otherwise what
+                    // is left, e.g. work 5, left 3 gives 3.
                     if (returnNum >= currentNum)
                     {
                         getNum = currentNum;
                     }
                     else
                     {
-                        getNum = currentNum - returnNum;
+                        getNum = returnNum;
                     }
                     carryResWeight += disWeight * getNum ;
                     resCarryNumList.FirstOrDefault(_res => _res.simResType == carrySimRes[i].simResType).resNum += getNum;
