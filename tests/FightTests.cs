@@ -329,4 +329,21 @@ public class FightTests : HostTest
         Assert.False(card.gameObject.activeSelf);
         NoErrors();
     }
+
+    [Fact]
+    public void InScaredyDreamFriendlyShotsMakeShootersFireInsteadOfAiming()
+    {
+        Fight(4, "胆小蘑菇头");
+        Choose("胆小蘑菇头");
+        Run("drag " + HandCard("兔兔豌豆射手") + " " + Tile(4, 1), "wait 3", "wait 0.1");
+        var shooter = Team("team1").Single().GetComponent<RoleCo>();
+        Run("wait 3");
+        Assert.DoesNotContain(All<BulletCo>("Temp"), b => b.damage.attacker == shooter.gameObject);
+        Run("drag " + HandCard("胆小蘑菇头") + " " + Tile(1, 1));
+        for (int i = 0; i < 100 && !All<BulletCo>("Temp").Any(b => b.damage.attacker == shooter.gameObject); i++) Run("wait 0.1");
+        var forced = All<BulletCo>("Temp").First(b => b.damage.attacker == shooter.gameObject);
+        Assert.Contains(SkillAimDisType.is360, forced.skillAimDisTypeList);
+        Assert.Equal(shooter.roleAbCo.roleAb.hpMax, shooter.roleAbCo.roleAb.hp);
+        NoErrors();
+    }
 }
