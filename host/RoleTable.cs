@@ -203,7 +203,7 @@ public static class RoleTable
                     r.Skill(1, 1.2f);
                     break;
                 case 幽魂 co: // bite, a blast around itself, a blast ahead at vfx
-                    r.Skill(1, 1.2f).Skill(4, 2.5f, 0.6f, 0.3f, Rows, All).Skill(6, 3);
+                    r.Skill(1, 1.2f).Skill(4, 3, 0.6f, 0.3f, Rows, All).Skill(6, 3);
                     co.vfx = r.Vfx("幽火");
                     co.vfx.transform.localPosition = new Vector3(2, 0, 0);
                     break;

@@ -118,12 +118,19 @@ public class RoleTests : HostTest
     }
 
     [Fact]
-    public void SunflowerGrowsFood()
+    public void SunflowersGrowFoodAndRaiseTheirCardsCost()
     {
-        Open(Ghosts);
+        Run("scene MainMenu");
+        DataSaveMgr.Instance.AddPlayerRole(new List<RoleAbConf> { Assets.Roles["向日葵守护者"] });
+        Run("scene FightScene1");
+        int choose = Find("Canvas/选人/角色列表").transform.Cast<Transform>().ToList().FindIndex(c => c.GetComponent<RoleChooseCardCo>().roleAbConf.roleName == "向日葵守护者");
+        Run($"click Canvas/选人/角色列表/RoleChooseCard(Clone)#{choose}", "click Canvas/选人/开始战斗");
+        Run($"drag {Card("向日葵守护者")} {Scenes.TileX(1)} {Scenes.TileY(1)}", "wait 0.2");
+        Assert.Single(Roles("向日葵守护者"));
+        Assert.Equal(51, Find(Card("向日葵守护者")).GetComponent<RoleCardCo>().roleAbConf.resCostList.First(r => r.simResType == SimResType.食物).resNum);
         float food() => ResMgr.Instance.resList.First(r => r.simResType == SimResType.食物).resNum;
         var start = food();
-        Assert.True(Until(8, () => food() > start));
+        Assert.True(Until(6, () => food() > start));
         NoErrors();
     }
 
