@@ -59,16 +59,15 @@ public static partial class Scenes
         mgr.levelDetailGo.Add<CanvasGroup>();
         B.Button(mgr.levelDetailGo.transform, "开始", mgr, "GoToLevelScene");
 
-        EngineLoop.creatingAssets = true;
-        var card = B.Ui("LevelCard", null, 200, 100);
-        card.Add<CanvasGroup>();
-        var co = card.Add<LevelCardCo>();
-        co.levelNameText = B.Text(card.transform, "名字");
-        co.mask = B.Image(card.transform, "锁").gameObject;
-        co.finish = B.Image(card.transform, "完成").gameObject;
-        card.Add<Button>().onClick.AddPersistentListener(co, "Selected");
-        EngineLoop.creatingAssets = false;
-        mgr.levelCard = card;
+        mgr.levelCard = Prefab("LevelCard", card =>
+        {
+            card.Add<CanvasGroup>();
+            var co = card.Add<LevelCardCo>();
+            co.levelNameText = B.Text(card.transform, "名字");
+            co.mask = B.Image(card.transform, "锁").gameObject;
+            co.finish = B.Image(card.transform, "完成").gameObject;
+            card.Add<Button>().onClick.AddPersistentListener(co, "Selected");
+        });
     }
 
     #region LevelDIY
@@ -85,35 +84,36 @@ public static partial class Scenes
         var demo = MultiSelect(canvas, "多选下拉");
         demo.optionList = new List<string> { "选择全部", "黄金", "食物", "木头", "石头", "能量" };
 
-        EngineLoop.creatingAssets = true;
-        var weapon = B.Ui("LevelWeaponCard", null);
-        var wc = weapon.Add<LevelWeaponCard>();
-        wc.weaponNameText = B.Text(weapon.transform, "武器名");
-        wc.weaponDrop = MultiSelect(weapon.transform, "武器");
-        wc.bodyDrop = MultiSelect(weapon.transform, "部位");
-        wc.equipWeaponChanceText = B.Input(weapon.transform, "概率");
-        B.Button(weapon.transform, "删除", wc, "DeleteWeapon");
-
-        var enemy = B.Ui("LevelEnemyCard", null);
-        var ec = enemy.Add<LevelEnemyCard>();
-        ec.roleNameText = B.Text(enemy.transform, "角色名");
-        ec.roleDrop = MultiSelect(enemy.transform, "角色");
-        ec.roleNumText = B.Input(enemy.transform, "数量");
-        ec.weaponContent = B.Ui("武器列表", enemy.transform).gameObject;
-        ec.levelWeaponCard = weapon;
-        B.Button(enemy.transform, "添加武器", ec, "AddWeapon");
-        B.Button(enemy.transform, "删除", ec, "DeleteRole");
-
-        var wave = B.Ui("LevelWaveCard", null);
-        var wv = wave.Add<LevelWaveCard>();
-        wv.levelNameText = B.Text(wave.transform, "波数名");
-        wv.levelTimeText = B.Input(wave.transform, "时间");
-        wv.roleContent = B.Ui("敌人列表", wave.transform).gameObject;
-        wv.levelRoleCard = enemy;
-        B.Button(wave.transform, "添加敌人", wv, "AddRole");
-        B.Button(wave.transform, "删除", wv, "DeleteWave");
-        EngineLoop.creatingAssets = false;
-        mgr.levelWaveCard = wave;
+        var weapon = Prefab("LevelWeaponCard", go =>
+        {
+            var wc = go.Add<LevelWeaponCard>();
+            wc.weaponNameText = B.Text(go.transform, "武器名");
+            wc.weaponDrop = MultiSelect(go.transform, "武器");
+            wc.bodyDrop = MultiSelect(go.transform, "部位");
+            wc.equipWeaponChanceText = B.Input(go.transform, "概率");
+            B.Button(go.transform, "删除", wc, "DeleteWeapon");
+        });
+        var enemy = Prefab("LevelEnemyCard", go =>
+        {
+            var ec = go.Add<LevelEnemyCard>();
+            ec.roleNameText = B.Text(go.transform, "角色名");
+            ec.roleDrop = MultiSelect(go.transform, "角色");
+            ec.roleNumText = B.Input(go.transform, "数量");
+            ec.weaponContent = B.Ui("武器列表", go.transform).gameObject;
+            ec.levelWeaponCard = weapon;
+            B.Button(go.transform, "添加武器", ec, "AddWeapon");
+            B.Button(go.transform, "删除", ec, "DeleteRole");
+        });
+        mgr.levelWaveCard = Prefab("LevelWaveCard", go =>
+        {
+            var wv = go.Add<LevelWaveCard>();
+            wv.levelNameText = B.Text(go.transform, "波数名");
+            wv.levelTimeText = B.Input(go.transform, "时间");
+            wv.roleContent = B.Ui("敌人列表", go.transform).gameObject;
+            wv.levelRoleCard = enemy;
+            B.Button(go.transform, "添加敌人", wv, "AddRole");
+            B.Button(go.transform, "删除", wv, "DeleteWave");
+        });
     }
 
     /// <summary>A multi-select dropdown: Dropdown with Template/Item (Toggle, tool, Label "Toggle") and the three tool scripts.</summary>

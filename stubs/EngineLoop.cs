@@ -131,7 +131,6 @@ namespace UnityEngine
         public static void RunFrame(float dt)
         {
             SynchronizationContext.SetSynchronizationContext(syncContext);
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.frameCount++;
@@ -337,7 +336,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1;
@@ -351,8 +349,6 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static Scene GetActiveScene() => new Scene { name = EngineLoop.activeScene };
-        /// <summary>Takes effect at the end of the frame.</summary>
-        public static void LoadScene(string name) => EngineLoop.pendingScene = name;
         public static AsyncOperation LoadSceneAsync(string name)
         {
             EngineLoop.pendingScene = name;

@@ -72,10 +72,9 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public bool isPaused { get; private set; }
-        public void Play() { isPlaying = true; isPaused = false; }
-        public void Pause() { if (isPlaying) { isPlaying = false; isPaused = true; } }
-        public void Stop() { isPlaying = false; isPaused = false; }
+        public void Play() => isPlaying = true;
+        public void Pause() => isPlaying = false;
+        public void Stop() => isPlaying = false;
     }
 
     public class Canvas : Behaviour { }
@@ -113,7 +112,6 @@ namespace UnityEngine
         internal string stateName;
         public float normalizedTime;
         public bool IsName(string name) => stateName == name;
-        public float length;
     }
 
     public class Animator : Behaviour
@@ -162,7 +160,6 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo
         {
             stateName = current?.name,
-            length = current?.length ?? 0,
             normalizedTime = current == null || current.length <= 0 ? 0 : stateTime / current.length,
         };
 
@@ -196,7 +193,6 @@ namespace UnityEngine
         public void Play() { playing = true; paused = false; position = 0; }
         public void Pause() => paused = true;
         public void UnPause() => paused = false;
-        public void Stop() => playing = false;
         internal void Tick(float dt) { if (isPlaying) position += dt; }
     }
 }

@@ -37,11 +37,8 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             if (t > 0) EngineLoop.DestroyLater(obj, t); else EngineLoop.pendingDestroy.Add(obj);
         }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EngineLoop.DestroyNow(obj); }
-        public static void DontDestroyOnLoad(Object obj) { }
         public static T[] FindObjectsOfType<T>() where T : Object =>
             EngineLoop.SceneComponents().OfType<T>().Where(c => !(c is Component comp) || comp.gameObject.activeInHierarchy).ToArray();
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
     }
 
     public class ScriptableObject : Object
@@ -106,10 +103,8 @@ namespace UnityEngine
             return c;
         }
         public T GetComponent<T>() => destroyed ? default : components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type t) => destroyed ? null : components.FirstOrDefault(t.IsInstanceOfType);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T GetComponentInChildren<T>() => transform.GetComponentInChildren<T>();
-        public bool CompareTag(string t) => tag == t;
 
         public static GameObject Find(string name)
         {
@@ -134,7 +129,6 @@ namespace UnityEngine
         public override string name { get => go.name; set => go.name = value; }
         public string tag { get => go.tag; set => go.tag = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type t) => go.GetComponent(t);
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public bool CompareTag(string t) => go.tag == t;
@@ -175,7 +169,6 @@ namespace UnityEngine
             return EngineLoop.StartCoroutine(this, routine);
         }
         public void StopAllCoroutines() => EngineLoop.StopCoroutines(this);
-        public void StopCoroutine(Coroutine c) { if (c != null) c.stopped = true; }
         public void CancelInvoke() { }
         public static void print(object message) => Debug.Log(message);
     }

@@ -40,15 +40,14 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition;
-        static readonly HashSet<int> down = new HashSet<int>(), held = new HashSet<int>();
+        static readonly HashSet<int> down = new HashSet<int>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static bool GetMouseButtonDown(int button) => down.Contains(button);
-        public static bool GetMouseButton(int button) => held.Contains(button);
         public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0;
         /// <summary>Host input: a press counts as "down" for the next frame.</summary>
         public static void SetMouseButton(int button, bool pressed)
         {
-            if (pressed) { down.Add(button); held.Add(button); } else held.Remove(button);
+            if (pressed) down.Add(button);
         }
         public static void SetAxis(string name, float value) => axes[name] = value;
         internal static void EndFrame() => down.Clear();

@@ -33,7 +33,6 @@ namespace UnityEngine.Events
         /// <summary>Host wiring, as the inspector does: argument is text parsed to the method's parameter type, or an Object.</summary>
         public void AddPersistentListener(Object target, string method, object argument = null) =>
             persistentCalls.Add(new PersistentCall { target = target, methodName = method, argument = argument is Object ? null : argument?.ToString(), objectArgument = argument as Object });
-        public int GetPersistentEventCount() => persistentCalls.Count;
 
         protected void InvokePersistent(object[] dynamicArgs)
         {
@@ -68,8 +67,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction a) => listeners.Add(a);
-        public void RemoveListener(UnityAction a) => listeners.Remove(a);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke()
         {
             InvokePersistent(new object[0]);
@@ -82,8 +79,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> a) => listeners.Add(a);
-        public void RemoveListener(UnityAction<T0> a) => listeners.Remove(a);
-        public void RemoveAllListeners() => listeners.Clear();
         public void Invoke(T0 arg0)
         {
             InvokePersistent(new object[] { arg0 });
@@ -96,7 +91,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] readonly List<UnityAction<T0, T1>> listeners = new List<UnityAction<T0, T1>>();
         public void AddListener(UnityAction<T0, T1> a) => listeners.Add(a);
-        public void RemoveListener(UnityAction<T0, T1> a) => listeners.Remove(a);
         public void Invoke(T0 arg0, T1 arg1)
         {
             InvokePersistent(new object[] { arg0, arg1 });
