@@ -18,13 +18,10 @@ public class RoleTests : HostTest
         Run("scene FightScene1", "click Canvas/选人/开始战斗");
     }
 
-    static string Card(string role) => "Canvas/手牌/RoleCard(Clone)#" + Find("Canvas/手牌").transform.Cast<Transform>().ToList()
-        .FindIndex(c => c.GetComponent<RoleCardCo>().roleAbConf.roleName == role);
-
     /// <summary>Drags the hand's card onto tile (col, row), with the 我是僵尸 gear picked first (0: none).</summary>
     RoleCo Set(string role, int col, int row, int hat = 0, int hand = 0)
     {
-        Run($"pick Canvas/帽子 {hat}", $"pick Canvas/手持 {hand}", $"drag {Card(role)} {Scenes.TileX(col)} {Scenes.TileY(row)}", "wait 0.1");
+        Run($"pick Canvas/帽子 {hat}", $"pick Canvas/手持 {hand}", $"drag {HandCard(role)} {Tile(col, row)}", "wait 0.1");
         return Roles(role).Last();
     }
 
@@ -125,9 +122,9 @@ public class RoleTests : HostTest
         Run("scene FightScene1");
         int choose = Find("Canvas/选人/角色列表").transform.Cast<Transform>().ToList().FindIndex(c => c.GetComponent<RoleChooseCardCo>().roleAbConf.roleName == "向日葵守护者");
         Run($"click Canvas/选人/角色列表/RoleChooseCard(Clone)#{choose}", "click Canvas/选人/开始战斗");
-        Run($"drag {Card("向日葵守护者")} {Scenes.TileX(1)} {Scenes.TileY(1)}", "wait 0.2");
+        Run($"drag {HandCard("向日葵守护者")} {Tile(1, 1)}", "wait 0.2");
         Assert.Single(Roles("向日葵守护者"));
-        Assert.Equal(51, Find(Card("向日葵守护者")).GetComponent<RoleCardCo>().roleAbConf.resCostList.First(r => r.simResType == SimResType.食物).resNum);
+        Assert.Equal(51, Find(HandCard("向日葵守护者")).GetComponent<RoleCardCo>().roleAbConf.resCostList.First(r => r.simResType == SimResType.食物).resNum);
         float food() => ResMgr.Instance.resList.First(r => r.simResType == SimResType.食物).resNum;
         var start = food();
         Assert.True(Until(6, () => food() > start));
@@ -374,10 +371,10 @@ public class RoleTests : HostTest
     public void LilyCarriesALandPlantOnWater()
     {
         Open(Lily);
-        Run($"drag {Card("兔兔豌豆射手")} {Scenes.TileX(3)} {Scenes.TileY(2)}", "wait 0.1");
+        Run($"drag {HandCard("兔兔豌豆射手")} {Tile(3, 2)}", "wait 0.1");
         Assert.Empty(Roles("兔兔豌豆射手"));
-        Run($"drag {Card("冲浪莉莉")} {Scenes.TileX(3)} {Scenes.TileY(2)}", "wait 0.1");
-        Run($"drag {Card("兔兔豌豆射手")} {Scenes.TileX(3)} {Scenes.TileY(2)}", "wait 0.5");
+        Run($"drag {HandCard("冲浪莉莉")} {Tile(3, 2)}", "wait 0.1");
+        Run($"drag {HandCard("兔兔豌豆射手")} {Tile(3, 2)}", "wait 0.5");
         var lily = Role("冲浪莉莉");
         var pea = Role("兔兔豌豆射手");
         Assert.Equal(pea.gameObject, lily.roleAbCo.roleOnPlane);
