@@ -20,6 +20,7 @@ public static partial class Assets
         var l1 = Level("大地图", new[] { GameMode.PVZ大地图 },
             (5, "僵尸", 3, W(("普通帽子", 50), ("近战武器", 50))), (20, "僵尸", 4, W(("路障帽子", 100))));
         l1.startSimRes = Res((SimResType.食物, 400));
+        l1.banRoleList = new List<RoleAbConf> { Roles["咔咔"] };
         l1.levelRewardRole = new List<RoleAbConf> { Roles["兔兔机枪射手"], Roles["冰仙子"], Roles["兔兔反向射手"] };
 
         var l2 = Level("模拟经营", new[] { GameMode.Sim模拟 }, (60, "低阶史莱姆", 2, null));
@@ -35,7 +36,7 @@ public static partial class Assets
         l3.simInitBuildConf = l2.simInitBuildConf;
         l3.levelRewardRole = new List<RoleAbConf> { Roles["土豆维修工"] };
 
-        var l4 = Level("胆小菇之梦", new[] { GameMode.胆小菇之梦 }, (20, "僵尸", 2, null));
+        var l4 = Level("胆小菇之梦", new[] { GameMode.胆小菇之梦, GameMode.PVZ小地图 }, (20, "僵尸", 2, null));
         l4.startSimRes = Res((SimResType.食物, 1000));
         l4.mustUseRoleList = new List<RoleAbConf> { Roles["兔兔豌豆射手"] };
         l4.levelRewardRole = new List<RoleAbConf> { Roles["胆小蘑菇头"] };
@@ -51,7 +52,7 @@ public static partial class Assets
             new RoleAndGrid { roleAbConf = Roles["向日葵守护者"], gridPosList = new List<Vector2> { new Vector2(1, 1) } },
         };
 
-        var l6 = Level("无尽模式", new[] { GameMode.无尽 });
+        var l6 = Level("无尽模式", new[] { GameMode.无尽, GameMode.PVZ小地图 });
         l6.startSimRes = Res((SimResType.食物, 500));
         l6.levelRewardRole = new List<RoleAbConf> { Roles["星光"] };
         Endless = B.Asset<LevelEndlessConf>("Level/Endless/0", e =>

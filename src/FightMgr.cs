@@ -702,7 +702,7 @@ public class FightMgr : MonoBehaviour
                 //保存数据
 
                 //奖励类型
-                if (!DataSaveMgr.Instance.playerData.unlockLevelIdList.Contains(EnemyMgr.Instance.levelConf.levelId))
+                if (!DataSaveMgr.Instance.playerData.finishedLevelIdList.Contains(EnemyMgr.Instance.levelConf.levelId))
                 {
                     //给金钱
                     DataSaveMgr.Instance.AddPlayerCoin(EnemyMgr.Instance.levelConf.levelRewardCoin);

@@ -267,7 +267,6 @@ namespace UnityEngine
             WaitForSeconds _ => Time.time >= c.resumeTime - 1e-5f,
             Coroutine other => other.done || other.stopped,
             AsyncOperation op => op.isDone,
-            CustomYieldInstruction cy => !cy.keepWaiting,
             _ => Time.frameCount > c.yieldFrame,
         };
 
@@ -313,19 +312,6 @@ namespace UnityEngine
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
     }
     public class AsyncOperation : YieldInstruction
     {

@@ -175,7 +175,6 @@ namespace UnityEngine
     /// <summary>Orthographic camera looking along +z.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
         public static Camera main => EngineLoop.SceneComponents().OfType<Camera>().FirstOrDefault(c => c.isActiveAndEnabled && c.CompareTag("MainCamera"));
         float HalfWidth => orthographicSize * Screen.width / Screen.height;

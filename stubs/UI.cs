@@ -117,9 +117,7 @@ namespace UnityEngine.EventSystems
     }
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
         public Vector2 position;
-        public InputButton button;
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
     public struct RaycastResult { public GameObject gameObject; }

@@ -8,6 +8,10 @@ public class FightTests : HostTest
     [Fact]
     public void RosterFollowsTheLevelRulesAndTheStartButtonStartsTheBattle()
     {
+        Fight(1, "咔咔");
+        Assert.True(Find(ChooseCard("咔咔") + "/禁用").activeSelf);
+        Run("click " + ChooseCard("咔咔"));
+        Assert.Empty(UIMgr.Instance.roleAbConfList);
         Fight(5, "咔咔");
         var hand = UIMgr.Instance.roleCardGoList;
         Assert.Equal(new[] { "僵尸" }, hand.Select(c => c.GetComponent<RoleCardCo>().roleAbConf.roleName));
@@ -139,7 +143,7 @@ public class FightTests : HostTest
         Assert.Equal(new[] { "100" }.Concat(Assets.Levels[0].levelRewardRole.Select(r => r.roleName)), Find("Canvas/胜利/奖励").transform.Cast<Transform>().Select(t => t.GetComponent<SimpleCardCo>().nameText.text));
         Run("scene MainMenu");
         var player = DataSaveMgr.Instance.playerData;
-        Assert.Equal(0, player.coin);
+        Assert.Equal(Assets.Levels[0].levelRewardCoin, player.coin);
         Assert.Contains("咔咔", player.roleList);
         Assert.Equal(new[] { 0 }, player.finishedLevelIdList);
         Assert.Equal(new[] { 0, 1 }, player.unlockLevelIdList);
@@ -216,6 +220,7 @@ public class FightTests : HostTest
         Fight(0, "向日葵守护者");
         Choose("向日葵守护者");
         Run("drag " + HandCard("向日葵守护者") + " " + Tile(1, 1), "wait 5.6");
+        Assert.Equal(51, Find(HandCard("向日葵守护者")).GetComponent<RoleCardCo>().roleAbConf.resCostList.First(r => r.simResType == SimResType.食物).resNum);
         float food = Stock(SimResType.食物);
         var pickup = Find("Temp/资源");
         Assert.True(pickup.activeSelf);

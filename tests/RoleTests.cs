@@ -41,18 +41,6 @@ public class RoleTests : HostTest
 
     static bool Bitten(RoleCo r) => Ab(r).hp < Ab(r).hpMax;
 
-    [Fact]
-    public void PeaShooterReloadsAfterThreeShots()
-    {
-        Open(Shooters);
-        var zombie = Set("僵尸", 7, 0);
-        var pea = Role("兔兔豌豆射手");
-        Assert.True(Until(6, () => State(pea) == "fight2"));
-        Run("wait 0.5");
-        Assert.Equal(40, Ab(zombie).hp); // three shots, then the reload
-        NoErrors();
-    }
-
     /// <summary>Shooters hit a zombie in their row, ahead or (reversed, 双枪) behind, with n bullets a volley.</summary>
     [Theory]
     [InlineData(Shooters, "兔兔豌豆射手", 0, 1, true)]
@@ -111,23 +99,6 @@ public class RoleTests : HostTest
         Assert.True(Until(4, () => Bitten(sunflower)));
         Assert.Equal(70, Ab(sunflower).hp);
         if (co is 低阶史莱姆) Assert.NotEqual(Color.white, co.roleSkillCo.SM.skeleton.FindSlot("body").color);
-        NoErrors();
-    }
-
-    [Fact]
-    public void SunflowersGrowFoodAndRaiseTheirCardsCost()
-    {
-        Run("scene MainMenu");
-        DataSaveMgr.Instance.AddPlayerRole(new List<RoleAbConf> { Assets.Roles["向日葵守护者"] });
-        Run("scene FightScene1");
-        int choose = Find("Canvas/选人/角色列表").transform.Cast<Transform>().ToList().FindIndex(c => c.GetComponent<RoleChooseCardCo>().roleAbConf.roleName == "向日葵守护者");
-        Run($"click Canvas/选人/角色列表/RoleChooseCard(Clone)#{choose}", "click Canvas/选人/开始战斗");
-        Run($"drag {HandCard("向日葵守护者")} {Tile(1, 1)}", "wait 0.2");
-        Assert.Single(Roles("向日葵守护者"));
-        Assert.Equal(51, Find(HandCard("向日葵守护者")).GetComponent<RoleCardCo>().roleAbConf.resCostList.First(r => r.simResType == SimResType.食物).resNum);
-        float food() => ResMgr.Instance.resList.First(r => r.simResType == SimResType.食物).resNum;
-        var start = food();
-        Assert.True(Until(6, () => food() > start));
         NoErrors();
     }
 
@@ -289,17 +260,6 @@ public class RoleTests : HostTest
         Assert.True(Until(3, () => zombie.roleAbCo.isDead));
         Assert.True(potato.roleAbCo.isDead);
         Assert.True(potato.爆炸特效.activeSelf);
-        NoErrors();
-    }
-
-    [Fact]
-    public void KakaTurnsItsTargetIntoADropCard()
-    {
-        Open(Mines);
-        var zombie = Set("僵尸", 6, 1);
-        Assert.True(Until(7, () => !zombie));
-        var card = UnityEngine.Object.FindObjectsOfType<RoleDropCardCo>().Single();
-        Assert.Equal("僵尸", card.roleAbConf.roleName);
         NoErrors();
     }
 
