@@ -53,6 +53,9 @@ public class AnimalCo : MonoBehaviour
         die = false;
         age = 0;
         marryTime = 0;
+        marryAim = null;
+        readyMarry = false;
+        marryBorn = false;
 
         restMaxTime = 8f;
         // Starting the rest timer full makes a new animal wander on its first running frame
@@ -124,14 +127,15 @@ public class AnimalCo : MonoBehaviour
 
     public void GoMarry()//前往交配
     {
-        if (animalStatus != AnimalStatus.前往交配)
+        if (animalStatus != AnimalStatus.前往交配 || marryAim == null || marryAim.GetComponent<AnimalCo>().die)
         {
-            // With no living partner yet, flag readiness and ask the manager to pair; pairing only
-            // succeeds with another animal already flagged ready.
+            // With no living partner yet (or the one walked to died), flag readiness and ask the
+            // manager to pair; pairing only succeeds with another animal already flagged ready.
             if (marryAim == null || marryAim.GetComponent<AnimalCo>().die)
             {
                 StopDoTween();
                 Shake();
+                marryAim = null;
                 readyMarry = true;
                 FindMarryAim();
                 return;

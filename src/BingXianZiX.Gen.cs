@@ -111,7 +111,7 @@ public class 冰仙子 : RoleCo
         // Reverting before applying blue means a role still in range ends this frame blue.
         for (int i1 = 0; i1 < lastRoleList.Count; i1++)
         {
-            if (!nowRoleList.Contains(lastRoleList[i1]) && colorChangeRoleList.Contains(lastRoleList[i1].GetComponent<RoleCo>().roleAbCo.roleAbConf.roleName))
+            if (lastRoleList[i1] && !nowRoleList.Contains(lastRoleList[i1]) && colorChangeRoleList.Contains(lastRoleList[i1].GetComponent<RoleCo>().roleAbCo.roleAbConf.roleName))
             {
                 if(lastRoleList[i1].GetComponent<RoleCo>().roleAbCo.roleAbConf.roleName.Contains("兔兔"))
                 {
@@ -150,7 +150,7 @@ public class 冰仙子 : RoleCo
         base.DieMustVoid();
         for (int i1 = 0; i1 < lastRoleList.Count; i1++)
         {
-            if (colorChangeRoleList.Contains(lastRoleList[i1].GetComponent<RoleCo>().roleAbCo.roleAbConf.roleName))
+            if (lastRoleList[i1] && colorChangeRoleList.Contains(lastRoleList[i1].GetComponent<RoleCo>().roleAbCo.roleAbConf.roleName))
             {
                 if (lastRoleList[i1].GetComponent<RoleCo>().roleAbCo.roleAbConf.roleName.Contains("兔兔"))
                 {

@@ -417,7 +417,7 @@ public class BulletCo : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter(Collider other){
         if(GameMgr.instance.gameModeList.Contains(GameMode.胆小菇之梦)) {
-            if(other.tag != aimTag && other.gameObject != damage.attacker 
+            if(other.tag != aimTag && other.gameObject != damage.attacker && other.GetComponent<RoleCo>()
             && !other.gameObject.GetComponent<RoleCo>().roleAbCo.isDead && other.GetComponent<RoleCo>().isPlaced
             && JudgeHittedRole(other.gameObject) && !TriggerBool ) {
                 TriggerBool = true;

@@ -70,6 +70,7 @@ public class CameraMgr : MonoBehaviour
         // cameraNow changes at once while the move and resize take 0.5s, so panning starts or
         // stops before the tween finishes.
         cameraNow = cameraClass;
+        joystick.gameObject.SetActive(cameraClass == cameraBig);
         MainCamera.transform.DOMove(cameraClass.cameraPos, 0.5f);
         DOTween.To(()=> MainCamera.orthographicSize, x=> MainCamera.orthographicSize = x, cameraClass.cameraScale, 0.5f);
     }

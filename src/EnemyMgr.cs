@@ -146,9 +146,11 @@ public class EnemyMgr : MonoBehaviour
 
     IEnumerator NormalGenEnemy()
     {
-        for (int i = 0; i < levelConf.waveList[wave.waveId].waveRoleList.Count; i++)
+        // The wave is kept for this run, so a later wave starting meanwhile does not change it.
+        int _waveId = wave.waveId;
+        for (int i = 0; i < levelConf.waveList[_waveId].waveRoleList.Count; i++)
         {
-            LevelWaveRole levelWaveRole = levelConf.waveList[wave.waveId].waveRoleList[i];
+            LevelWaveRole levelWaveRole = levelConf.waveList[_waveId].waveRoleList[i];
             for (int j = 0; j < levelWaveRole.roleNum; j++)
             {
                 if (enemyDic.ContainsKey(levelWaveRole.roleAb.roleName))
@@ -162,7 +164,7 @@ public class EnemyMgr : MonoBehaviour
             }
         }
         // Only the final wave marks waveEnd; earlier waves leave it false.
-        if (waveID >= levelConf.waveList.Count - 1)
+        if (_waveId >= levelConf.waveList.Count - 1)
         {
             waveEnd = true;
         }
@@ -234,11 +236,12 @@ public class EnemyMgr : MonoBehaviour
         }
         else
         {
-            // For example, with the last levelTime at 60 and levelTimeAdd 30, time 95 gives (95 -
-            // 60) / 30 truncated to 1. A new value starts one more wave.
-            if (waveID != (int)((time - levelEndlessConf.endlessWaveList[levelEndlessConf.endlessWaveList.Count - 1].levelTime) / levelEndlessConf.levelTimeAdd))
+            // Overflow waves number on from the last list index. For example, with two entries, the
+            // last levelTime at 60 and levelTimeAdd 30, time 95 gives 1 + (95 - 60) / 30 truncated,
+            // 2. A new value starts one more wave.
+            if (waveID != levelEndlessConf.endlessWaveList.Count - 1 + (int)((time - levelEndlessConf.endlessWaveList[levelEndlessConf.endlessWaveList.Count - 1].levelTime) / levelEndlessConf.levelTimeAdd))
             {
-                waveID = (int)((time - levelEndlessConf.endlessWaveList[levelEndlessConf.endlessWaveList.Count - 1].levelTime) / levelEndlessConf.levelTimeAdd);
+                waveID = levelEndlessConf.endlessWaveList.Count - 1 + (int)((time - levelEndlessConf.endlessWaveList[levelEndlessConf.endlessWaveList.Count - 1].levelTime) / levelEndlessConf.levelTimeAdd);
                 // The budget grows by levelLvAdd for each step of waveID, starting from the last
                 // entry's levelMaxLv.
                 curEndlessLevelLV = levelEndlessConf.endlessWaveList[levelEndlessConf.endlessWaveList.Count - 1].levelMaxLv + ((waveID - (levelEndlessConf.endlessWaveList.Count - 1)) * levelEndlessConf.levelLvAdd);

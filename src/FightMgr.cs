@@ -119,6 +119,7 @@ public class FightMgr : MonoBehaviour
                 if (selected == 0)
                 {
                     weaponConfHat = null;
+                    resCostGoListHat.ForEach(_resGo => _resGo.resCostGo.SetActive(false));
                 }
                 else
                 {
@@ -135,6 +136,7 @@ public class FightMgr : MonoBehaviour
                 if (selected == 0)
                 {
                     weaponConfHand1 = null;
+                    resCostGoListHand1.ForEach(_resGo => _resGo.resCostGo.SetActive(false));
                 }
                 else
                 {
@@ -315,14 +317,15 @@ public class FightMgr : MonoBehaviour
                 weaponEquipHand1 = false;
             }
 
-            // Each gear slot is equipped only if every one of its costs is covered by current
-            // stock. This check runs once when placing starts; PlaceRole charges using these flags
-            // without checking again.
+            // Each gear slot is equipped only if every one of its costs, added to the unit's (and
+            // the hat's, for the hand slot) of the same type, is covered by current stock. This
+            // check runs once when placing starts; PlaceRole charges using these flags without
+            // checking again.
             if (weaponConfHat != null)
             {
                 for (int i = 0; i < weaponConfHat.weapon.resCostList.Count; i++)
                 {
-                    if (weaponConfHat.weapon.resCostList[i].resNum > ResMgr.Instance.resList.FirstOrDefault(_res => _res.simResType == weaponConfHat.weapon.resCostList[i].simResType).resNum)
+                    if (weaponConfHat.weapon.resCostList[i].resNum + _roleAbConf.resCostList.Where(_res => _res.simResType == weaponConfHat.weapon.resCostList[i].simResType).Sum(_res => _res.resNum) > ResMgr.Instance.resList.FirstOrDefault(_res => _res.simResType == weaponConfHat.weapon.resCostList[i].simResType).resNum)
                     {
                         weaponEquipHat = false;
                     }
@@ -333,7 +336,8 @@ public class FightMgr : MonoBehaviour
             {
                 for (int i = 0; i < weaponConfHand1.weapon.resCostList.Count; i++)
                 {
-                    if (weaponConfHand1.weapon.resCostList[i].resNum > ResMgr.Instance.resList.FirstOrDefault(_res => _res.simResType == weaponConfHand1.weapon.resCostList[i].simResType).resNum)
+                    if (weaponConfHand1.weapon.resCostList[i].resNum + _roleAbConf.resCostList.Where(_res => _res.simResType == weaponConfHand1.weapon.resCostList[i].simResType).Sum(_res => _res.resNum)
+                        + (weaponEquipHat && weaponConfHat != null ? weaponConfHat.weapon.resCostList.Where(_res => _res.simResType == weaponConfHand1.weapon.resCostList[i].simResType).Sum(_res => _res.resNum) : 0) > ResMgr.Instance.resList.FirstOrDefault(_res => _res.simResType == weaponConfHand1.weapon.resCostList[i].simResType).resNum)
                     {
                         weaponEquipHand1 = false;
                     }
@@ -566,6 +570,10 @@ public class FightMgr : MonoBehaviour
 
             //sim
             GameMgr.instance.JudgeGamePause();
+        }
+        else
+        {
+            CancelPlace();
         }
     }
 

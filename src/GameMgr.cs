@@ -170,7 +170,7 @@ public class GameMgr : MonoBehaviour
             ParticleSystem[] pss = FindObjectsOfType<ParticleSystem>();
             for (int i = 0; i < pss.Length; i++)
             {
-                if (pss[i].isPlaying)
+                if (pss[i].isPlaying || pss[i].isPaused)
                 {
                     isStoppingPS.Add(pss[i]);
                     pss[i].Pause();

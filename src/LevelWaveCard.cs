@@ -77,9 +77,9 @@ public class LevelWaveCard : MonoBehaviour
         // ids close up after a wave is deleted; a wave not in the list gets -1.
         levelWave_String.waveId = LevelDIYMgr.Instance.waveList.FindIndex(_wave => _wave == levelWave_String);
         levelNameText.text = "波数" + levelWave_String.waveId.ToString();
-        // An empty time field counts as 0; any other text is parsed as a whole number each frame,
-        // so the field is the source of truth for waveTime.
-        levelWave_String.waveTime = (levelTimeText.text == "" ? 0 : int.Parse(levelTimeText.text));
+        // An empty time field, or text that is not a whole number that fits, counts as 0; any other
+        // text is parsed each frame, so the field is the source of truth for waveTime.
+        levelWave_String.waveTime = (int.TryParse(levelTimeText.text, out int _time) ? _time : 0);
     }
 
     /// <summary>

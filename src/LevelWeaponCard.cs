@@ -78,8 +78,9 @@ public class LevelWeaponCard : MonoBehaviour
         {
             levelRoleWeapon_String.weaponBody = bodyDrop.resultList[0];
         }
-        // An empty chance field counts as 0; other text is parsed as a number.
-        levelRoleWeapon_String.equipWeaponChance = (equipWeaponChanceText.text == "" ? 0 : float.Parse(equipWeaponChanceText.text));
+        // An empty chance field, or text that is not yet a number such as a lone minus, counts as
+        // 0; other text is parsed as a number.
+        levelRoleWeapon_String.equipWeaponChance = (float.TryParse(equipWeaponChanceText.text, out float _chance) ? _chance : 0);
     }
     /// <summary>
     /// Removes this weapon from the owning enemy card's lists and destroys it; a card the owner

@@ -50,9 +50,9 @@ public class MainMenuMgr : MonoBehaviour
                 LevelConf levelConf = Resources.Load<LevelConf>("Level/Conf/" + i.ToString());
                 // A copy is used so the loaded asset itself is not altered.
                 levelConf = Instantiate(levelConf);
-                if (!DataSaveMgr.Instance.playerData.unlockLevelIdList.Contains(levelConf.levelId))
+                // A level pays its coins once, as a first win does; one already finished pays none.
+                if (!DataSaveMgr.Instance.playerData.finishedLevelIdList.Contains(levelConf.levelId))
                     DataSaveMgr.Instance.AddPlayerCoin(levelConf.levelRewardCoin);
-                DataSaveMgr.Instance.AddPlayerCoin(levelConf.levelRewardCoin);
                 DataSaveMgr.Instance.AddPlayerRole(levelConf.levelRewardRole);
                 DataSaveMgr.Instance.AddPlayerBuild(levelConf.levelRewardSimBuild);
                 DataSaveMgr.Instance.AddPlayerWorker(levelConf.levelRewardSimRole);

@@ -26,8 +26,7 @@ public class PropertyButtonCo : MonoBehaviour, IDragHandler, IBeginDragHandler, 
     public void OnEndDrag(PointerEventData eventData)
     {
         isDragging = false;
-        // canPlace is from the last Update; PlaceProperty checks again and, if that fails, leaves
-        // the shovel in isPlacing.
+        // canPlace is from the last Update; PlaceProperty checks again and, if that fails, cancels.
         if (PropertyMgr.Instance.isPlacing)
         {
             if (PropertyMgr.Instance.canPlace)

@@ -177,6 +177,10 @@ public class PropertyMgr : MonoBehaviour
             // is gone.
             GameMgr.instance.JudgeGamePause();
         }
+        else
+        {
+            CancelPlace();
+        }
     }
 
     IEnumerator StartPlacePropertyFinIE(GameObject property_temp, Vector3 pos)

@@ -100,9 +100,9 @@ public class RoleAbCo : MonoBehaviour
                 case RoleStatusType.冰冻:
                     if (roleCo.roleAbCo.roleAb.roleSpecialTypeList.Contains(RoleSpecialType.防冰))
                     {
-                        // Return, not break: an immune status ends the whole pass, so later
-                        // statuses are not processed this frame.
-                        return;
+                        // An immune unit drops the status; the pass goes on with the next ones.
+                        roleStatusList.Remove(status);
+                        break;
                     }
                     FreezeStatus(status.statusNum);
                     if (status.statusTime <= 0)

@@ -116,7 +116,8 @@ public class RoleMoveCo : MonoBehaviour
             for (int i = 0; i < bottomPos.Count; i++)
             {
                 Grid _grid = GridMgr.instance.GetGridByPos(bottomPos[i].transform.position);
-                _grids.Add(_grid);
+                if (_grid != null)
+                    _grids.Add(_grid);
             }
             if (_grids.Count > 0)
             {
@@ -281,6 +282,7 @@ public class RoleMoveCo : MonoBehaviour
 
         list = roleCo.ReturnAppointDirection(index);
 
+        float minDistance = float.MaxValue;
         for (int i = 0; i < list.Count; i++)
         {
             (Vector3, Vector3, float) point = list[i];
@@ -292,7 +294,6 @@ public class RoleMoveCo : MonoBehaviour
             direction = (normal - plane).normalized;
 
             int layerMask = LayerMask.GetMask("Role");
-            float minDistance = float.MaxValue;
             // 射线检测
             RaycastHit[] hits = Physics.RaycastAll(plane, direction, rayLenth, layerMask);
             if (hits.Length != 0)

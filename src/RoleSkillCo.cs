@@ -639,9 +639,8 @@ public class RoleSkillCo : MonoBehaviour
     {
         float elapsed = 0f; 
         Vector3 initialPosition = target.transform.position; 
-        // roleWeight is subtracted from the push, and the result is clamped so it never goes below
-        // zero.
-        Vector3 targetPosition = initialPosition + new Vector3(Mathf.Max(0,knockbackDistance - roleCo.roleAbCo.roleAbConf.roleWeight), 0f, 0f); 
+        // roleWeight shortens the push in either direction, and never turns it around.
+        Vector3 targetPosition = initialPosition + new Vector3(knockbackDistance < 0 ? Mathf.Min(0, knockbackDistance + roleCo.roleAbCo.roleAbConf.roleWeight) : Mathf.Max(0,knockbackDistance - roleCo.roleAbCo.roleAbConf.roleWeight), 0f, 0f); 
 
         // Motion stops as soon as the unit dies so death scattering is not overridden.
         while (elapsed < duration && !roleCo.roleAbCo.isDead)

@@ -53,6 +53,7 @@ public partial class SimMgr : MonoBehaviour
         // carry list and home.
         worker.GetComponent<SimRoleCo>().Start();
         workerList.Add(worker);
+        workerNumText.text = workerList.Count + "/" + workerNumMax;
         // Group lookup is by enum name text, so the idle group must exist with roleType 空闲.
         workerGroupList.FirstOrDefault(_group => _group.roleType.ToString() == "空闲").groupNum += 1;
         workerGroupList.FirstOrDefault(_group => _group.roleType.ToString() == "空闲").workerList.Add(worker);

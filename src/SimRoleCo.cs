@@ -181,8 +181,6 @@ public class SimRoleCo : MonoBehaviour
     }
     public void GetCarry()
     {
-        // Each unit loop adds getNum units but checks only one unit's weight, so carry can exceed
-        // the cap.
         List<SimRes> carrySimRes = target.GetComponent<SimBuildCo>().Carryed();
         for (int i = 0; i < carrySimRes.Count; i++)
         {
@@ -205,6 +203,9 @@ public class SimRoleCo : MonoBehaviour
                     {
                         getNum = returnNum;
                     }
+                    // Only as many units as still fit under the cap, e.g. cap 12, carrying 10,
+                    // weight 1 gives 2.
+                    getNum = Mathf.Min(getNum, Mathf.Floor((maxWeight - carryResWeight) / disWeight));
                     carryResWeight += disWeight * getNum ;
                     resCarryNumList.FirstOrDefault(_res => _res.simResType == carrySimRes[i].simResType).resNum += getNum;
                     target.GetComponent<SimBuildCo>().simBuildConf.simBuild.simBuildReturnResList.FirstOrDefault(_res => _res.simResType == carrySimRes[i].simResType).resNum -= getNum;

@@ -122,13 +122,6 @@ public class WeaponCo : MonoBehaviour
                         Random.Range(owner.transform.position.y, weapon.transform.position.y),
                         owner.transform.position.z), Random.Range(-90f, 90f)));
             }
-
-            // Removed from the owner's list only when there is last damage; the fallback throw
-            // leaves the entry in place.
-            if (owner.GetComponent<RoleCo>().roleWeaponCo.roleWeaponList.Contains(gameObject))
-            {
-                owner.GetComponent<RoleCo>().roleWeaponCo.roleWeaponList.Remove(gameObject);
-            }
         }
         else
         {
@@ -137,6 +130,12 @@ public class WeaponCo : MonoBehaviour
                 new Vector3(startDropPos.x + Random.Range(2f, 5f),
                     Random.Range(startDropPos.y, weapon.transform.position.y), startDropPos.z),
                 Random.Range(-90f, 90f)));
+        }
+
+        // Removed from the owner's list whichever throw ran.
+        if (owner && owner.GetComponent<RoleCo>().roleWeaponCo.roleWeaponList.Contains(gameObject))
+        {
+            owner.GetComponent<RoleCo>().roleWeaponCo.roleWeaponList.Remove(gameObject);
         }
 
         // The slot is cleared last because the code above still reads owner and roleWeaponBody.
@@ -167,9 +166,9 @@ public class WeaponCo : MonoBehaviour
             Vector3 newPosition = CalculateParabolaPoint(startPos, endPoint, t);
             // 设置新的位置
             aim.transform.position = newPosition;
-            if (aim.GetComponent<SkeletonRenderer>())
+            if (weapon.GetComponent<SkeletonRenderer>())
             {
-                aim.GetComponent<SkeletonRenderer>().meshRenderer.sortingOrder =
+                weapon.GetComponent<SkeletonRenderer>().meshRenderer.sortingOrder =
                     ChangeSortOnlyY(aim.transform.position.x, aim.transform.position.y);
             }
             Grid grid = GridMgr.instance.GetGridByPos(aim.transform.position);

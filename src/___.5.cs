@@ -63,7 +63,7 @@ public class 蒜泥儿 : RoleCo
             damage.attacker.GetComponent<RoleCo>().roleMoveCo.forceMoving = true;
             if (damage.attacker.GetComponent<RoleCo>().roleMoveCo.grid != null)
             {
-                Vector3 _targetPos = Vector3.zero;
+                Vector3 _targetPos = damage.attacker.GetComponent<RoleCo>().roleMoveCo.grid.pos;
                 if (GridMgr.instance.GetGridByGridPos(damage.attacker.GetComponent<RoleCo>().roleMoveCo.grid.gridPos + new Vector2(0,-1)) != null &&
                     GridMgr.instance.GetGridByGridPos(damage.attacker.GetComponent<RoleCo>().roleMoveCo.grid.gridPos + new Vector2(0,1)) != null)
                 {
@@ -81,9 +81,8 @@ public class 蒜泥儿 : RoleCo
                     _targetPos = GridMgr.instance.GetGridByGridPos(damage.attacker.GetComponent<RoleCo>().roleMoveCo.grid.gridPos + new Vector2(0,1)).pos;
                 }
                 
-                // If no neighbouring lane exists, _targetPos stays Vector3.zero and the attacker
-                // is sent toward the world origin. The random y offset, 0 to -0.18, staggers
-                // pushed units inside the lane.
+                // If no neighbouring lane exists, _targetPos stays the attacker's own cell. The
+                // random y offset, 0 to -0.18, staggers pushed units inside the lane.
                 StartCoroutine(damage.attacker.GetComponent<RoleCo>().roleMoveCo.ForceMoveTime(damage.attacker,_targetPos + new Vector3(0,Random.Range(-0.18f,0),0), 0.6f));
             }
         }

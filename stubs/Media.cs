@@ -72,9 +72,10 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Pause() => isPlaying = false;
-        public void Stop() => isPlaying = false;
+        public bool isPaused { get; private set; }
+        public void Play() => (isPlaying, isPaused) = (true, false);
+        public void Pause() => (isPlaying, isPaused) = (false, true);
+        public void Stop() => (isPlaying, isPaused) = (false, false);
     }
 
     public class Canvas : Behaviour { }

@@ -109,8 +109,10 @@ public class FightTests : HostTest
         Assert.Equal(2, EnemyMgr.Instance.curEndlessLevelLV);
         var first = Team("team2");
         Assert.InRange(first.Sum(z => z.GetComponent<RoleCo>().roleAbCo.roleAbConf.lv + z.GetComponent<RoleCo>().roleWeaponCo.roleWeaponList.Sum(w => w.GetComponent<WeaponCo>().weaponConf.weapon.lv)), 1, 2);
-        Run("wait 16");
+        Run("wait 10");
         Assert.Equal(3 + 2, EnemyMgr.Instance.curEndlessLevelLV);
+        Run("wait 6");
+        Assert.Equal(3 + 2 * 2, EnemyMgr.Instance.curEndlessLevelLV);
         NoErrors();
     }
 
