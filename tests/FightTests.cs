@@ -98,6 +98,21 @@ public class FightTests : HostTest
         Assert.Equal(4, zombies.Count(z => z.GetComponent<RoleCo>().roleWeaponCo.roleWeaponList.Any(w => w.name == "路障帽子")));
         Assert.True(EnemyMgr.Instance.waveEnd);
         NoErrors();
+
+        Run("scene MainMenu");
+        var level = Object.Instantiate(Assets.Levels[1]);
+        level.waveList[0].waveRoleList[0].roleNum = 14;
+        level.waveList[1].waveRoleList[0].roleNum = 20;
+        level.waveList[1].waveTime = 6; // the last wave starts while the first one still comes
+        GameResMgr.LocalDataConf.levelConf = level;
+        Run("scene FightScene1");
+        Choose();
+        for (int i = 0; i < 120 && Team("team2").Count < 34; i++)
+        {
+            Run("wait 0.1");
+            Assert.False(EnemyMgr.Instance.waveEnd && Team("team2").Count < 34);
+        }
+        Assert.Equal(34, Team("team2").Count);
     }
 
     [Fact]
@@ -184,6 +199,11 @@ public class FightTests : HostTest
         Run("click Canvas/速度", "wait 9");
         Assert.False(zombie);
         Assert.False(GameMgr.instance.isGameEnd);
+
+        SetStock(SimResType.食物, 60); // the zombie (50) and the cone (50) each fit, not both
+        Run("drag " + HandCard("僵尸") + " " + Tile(7, 4), "wait 0.5");
+        Assert.Empty(Assert.Single(Team("team2")).GetComponent<RoleCo>().roleWeaponCo.roleWeaponList);
+        Assert.Equal(10, Stock(SimResType.食物));
         NoErrors();
     }
 
@@ -253,6 +273,27 @@ public class FightTests : HostTest
         Assert.Equal((1f, 1f), (GameMgr.instance.gameSpeed, anim.speed));
         Assert.False(GameMgr.instance.isGamePaused);
         Assert.True(EnemyMgr.Instance.time > time);
+        NoErrors();
+    }
+
+    [Fact]
+    public void PausingAgainKeepsTheEffectsItPausedAndResumePlaysThem()
+    {
+        Fight(5);
+        Choose();
+        Run("drag " + HandCard("僵尸") + " " + Tile(6, 0));
+        ParticleSystem[] playing = { };
+        for (int i = 0; i < 40 && playing.Length == 0; i++)
+        {
+            Run("wait 0.1");
+            playing = Object.FindObjectsOfType<ParticleSystem>().Where(p => p.isPlaying).ToArray();
+        }
+        Assert.NotEmpty(playing);
+        Run("click Canvas/速度", "click Canvas/速度");
+        Assert.All(playing, p => Assert.False(p.isPlaying));
+        Run("drag Canvas/铲子 " + Tile(1, 1), "wait 0.1"); // the shovel re-judges the pause
+        Run("click Canvas/速度");
+        Assert.All(playing, p => Assert.True(p.isPlaying));
         NoErrors();
     }
 

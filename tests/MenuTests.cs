@@ -74,6 +74,9 @@ public class MenuTests : HostTest
         var gear = Assert.Single(role.weaponList);
         Assert.Equal(("路障帽子", "hat", 12.5f), (gear.weaponConf, gear.weaponBody, gear.equipWeaponChance));
 
+        Run("type Canvas/波数列表/LevelWaveCard(Clone)/敌人列表/LevelEnemyCard(Clone)/武器列表/LevelWeaponCard(Clone)/概率 -", "wait 0.1"); // a minus typed first
+        Assert.Equal(0, gear.equipWeaponChance);
+        NoErrors();
         Run("click Canvas/波数列表/LevelWaveCard(Clone)/敌人列表/LevelEnemyCard(Clone)/删除");
         Assert.Empty(waveData.waveRoleList);
         NoErrors();

@@ -96,7 +96,10 @@ public class RoleTests : HostTest
         Open(Ghosts);
         var co = Set(walker, 6, 2);
         var sunflower = Roles("向日葵守护者")[2];
-        Assert.True(Until(4, () => Bitten(sunflower)));
+        float x = sunflower.transform.position.x, left = x;
+        Assert.True(Until(4, () => { left = Math.Min(left, sunflower.transform.position.x); return Bitten(sunflower); }));
+        Until(0.3f, () => (left = Math.Min(left, sunflower.transform.position.x)) < x);
+        Assert.True(left < x); // knocked back, away from the biter
         Assert.Equal(70, Ab(sunflower).hp);
         if (co is 低阶史莱姆) Assert.NotEqual(Color.white, co.roleSkillCo.SM.skeleton.FindSlot("body").color);
         NoErrors();
@@ -222,6 +225,18 @@ public class RoleTests : HostTest
     }
 
     [Fact]
+    public void AFreezeImmuneUnitDropsTheFreeze()
+    {
+        Open(Ice);
+        var zombie = Set("僵尸", 7, 1);
+        Ab(zombie).roleSpecialTypeList.Add(RoleSpecialType.防冰);
+        Assert.True(Until(3, () => zombie.roleAbCo.roleStatusList.Any(st => st.roleStatusType == RoleStatusType.冰冻)));
+        Assert.True(Until(0.2f, () => zombie.roleAbCo.roleStatusList.Count == 0));
+        Assert.Equal(1, zombie.anim.speed);
+        NoErrors();
+    }
+
+    [Fact]
     public void StarShootsFiveWaysAcrossRows()
     {
         Open(Star);
@@ -229,6 +244,17 @@ public class RoleTests : HostTest
         Assert.True(Until(5, () => Temp("子弹").Count == 5));
         Assert.True(Until(3, () => Bitten(zombie)));
         NoErrors();
+
+        // The nearest enemy over all five rays is the aim: one just above, one far on a diagonal.
+        Open(Star);
+        var near = Set("僵尸", 8, 4);
+        Find<CardCo>(HandCard("僵尸")).cd = 0;
+        var far = Set("僵尸", 8, 4);
+        near.transform.position = new Vector3(Scenes.TileX(3), Scenes.TileY(1));
+        far.transform.position = new Vector3(Scenes.TileX(5), Scenes.TileY(4));
+        Run("wait 0.1");
+        var star = Role("星光");
+        Assert.Same(near.gameObject, star.roleMoveCo.FindAppointAim(0, star.gameObject, new SpecialConditions { find360 = true, findOtherRow = true, findGround = true }));
     }
 
     [Fact]

@@ -149,8 +149,13 @@ public class SimTests : HostTest
         Assert.Equal("稻草工人", Find<Text>(Panel + "/工人列表/WorkerUI(Clone)/名字").text);
         Assert.Equal("小金矿", worker.target.name);
 
-        Run("wait 20");
-        Assert.True(Stock(SimResType.黄金) >= 60);
+        worker.simRole.simRoleAb.carryResWeight = 12; // work amount 5: two takes, then only 2 more fit
+        for (int i = 0; i < 40; i++)
+        {
+            Run("wait 0.5");
+            Assert.InRange(worker.carryResWeight, 0, 12);
+        }
+        Assert.True(Stock(SimResType.黄金) >= 62);
         var mine = Find<SimBuildCo>("Sim/建筑/小金矿").simBuildConf.simBuild.simBuildReturnResList[0].resNum;
         Assert.Equal(50 - (Stock(SimResType.黄金) - 50) - worker.resCarryNumList[0].resNum, mine);
 
@@ -249,6 +254,29 @@ public class SimTests : HostTest
         Run($"wait {conf.maxAge - conf.marryTime - 7}");
         Assert.All(sheep, a => Assert.True(a.die && !a.gameObject.activeSelf));
         Assert.Empty(AnimalMgr.Instance.animalList[0].animalList);
+        NoErrors();
+    }
+
+    [Fact]
+    public void AnAnimalWhosePartnerDiesOnTheWayLooksAgainAndAPooledOneStartsClean()
+    {
+        SimLevel(2, "牧场");
+        Build("牧场");
+        ClickWorld(At("牧场"));
+        Run("click Sim/Canvas_Sim_UI/动物面板/羊", "click Sim/Canvas_Sim_UI/动物面板/羊");
+        var sheep = Find("Sim/动物").transform.Cast<Transform>().Select(t => t.GetComponent<AnimalCo>()).ToList();
+        Run($"wait {Assets.Animals["羊"].simAnimal.marryTime}");
+        for (int i = 0; i < 50 && sheep[0].animalStatus != AnimalStatus.前往交配; i++) Run("wait 0.1");
+        Assert.Equal(AnimalStatus.前往交配, sheep[0].animalStatus);
+
+        sheep[1].Die();
+        Run("wait 0.1");
+        Assert.Null(sheep[0].marryAim);
+        Assert.True(sheep[0].readyMarry);
+
+        Run("click Sim/Canvas_Sim_UI/动物面板/羊");
+        Assert.True(sheep[1].gameObject.activeSelf); // the pooled object comes back
+        Assert.Equal((null, false, false), (sheep[1].marryAim, sheep[1].readyMarry, sheep[1].die));
         NoErrors();
     }
 
