@@ -49,7 +49,7 @@ public class LevelEnemyCard : MonoBehaviour
             roleNameText.text = roleDrop.resultList[0];
             levelWaveRole_String.roleAb = roleDrop.resultList[0];
         }
-        levelWaveRole_String.roleNum = (roleNumText.text == "" ? 0 : int.Parse(roleNumText.text));
+        levelWaveRole_String.roleNum = (int.TryParse(roleNumText.text, out int _num) ? _num : 0);
     }
 
     /// <summary>

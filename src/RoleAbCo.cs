@@ -116,7 +116,8 @@ public class RoleAbCo : MonoBehaviour
                 case RoleStatusType.黄油:
                     if (roleCo.roleAbCo.roleAb.roleSpecialTypeList.Contains(RoleSpecialType.防控))
                     {
-                        return;
+                        roleStatusList.Remove(status);
+                        break;
                     }
                     ButterStatus(status.statusNum);
                     if (status.statusTime <= 0)
@@ -128,7 +129,8 @@ public class RoleAbCo : MonoBehaviour
                 case RoleStatusType.魅惑:
                     if (roleCo.roleAbCo.roleAb.roleSpecialTypeList.Contains(RoleSpecialType.防魅惑))
                     {
-                        return;
+                        roleStatusList.Remove(status);
+                        break;
                     }
                     HypnotizeStatus(status.statusNum);
                     if (status.statusTime <= 0)
