@@ -321,11 +321,12 @@ public class FightMgr : MonoBehaviour
             // the hat's, for the hand slot) of the same type, is covered by current stock. This
             // check runs once when placing starts; PlaceRole charges using these flags without
             // checking again.
+            float CostOf(List<SimRes> costs, SimResType type) => costs.Where(_res => _res.simResType == type).Sum(_res => _res.resNum);
             if (weaponConfHat != null)
             {
                 for (int i = 0; i < weaponConfHat.weapon.resCostList.Count; i++)
                 {
-                    if (weaponConfHat.weapon.resCostList[i].resNum + _roleAbConf.resCostList.Where(_res => _res.simResType == weaponConfHat.weapon.resCostList[i].simResType).Sum(_res => _res.resNum) > ResMgr.Instance.resList.FirstOrDefault(_res => _res.simResType == weaponConfHat.weapon.resCostList[i].simResType).resNum)
+                    if (weaponConfHat.weapon.resCostList[i].resNum + CostOf(_roleAbConf.resCostList, weaponConfHat.weapon.resCostList[i].simResType) > ResMgr.Instance.resList.FirstOrDefault(_res => _res.simResType == weaponConfHat.weapon.resCostList[i].simResType).resNum)
                     {
                         weaponEquipHat = false;
                     }
@@ -336,8 +337,8 @@ public class FightMgr : MonoBehaviour
             {
                 for (int i = 0; i < weaponConfHand1.weapon.resCostList.Count; i++)
                 {
-                    if (weaponConfHand1.weapon.resCostList[i].resNum + _roleAbConf.resCostList.Where(_res => _res.simResType == weaponConfHand1.weapon.resCostList[i].simResType).Sum(_res => _res.resNum)
-                        + (weaponEquipHat && weaponConfHat != null ? weaponConfHat.weapon.resCostList.Where(_res => _res.simResType == weaponConfHand1.weapon.resCostList[i].simResType).Sum(_res => _res.resNum) : 0) > ResMgr.Instance.resList.FirstOrDefault(_res => _res.simResType == weaponConfHand1.weapon.resCostList[i].simResType).resNum)
+                    if (weaponConfHand1.weapon.resCostList[i].resNum + CostOf(_roleAbConf.resCostList, weaponConfHand1.weapon.resCostList[i].simResType)
+                        + (weaponEquipHat && weaponConfHat != null ? CostOf(weaponConfHat.weapon.resCostList, weaponConfHand1.weapon.resCostList[i].simResType) : 0) > ResMgr.Instance.resList.FirstOrDefault(_res => _res.simResType == weaponConfHand1.weapon.resCostList[i].simResType).resNum)
                     {
                         weaponEquipHand1 = false;
                     }

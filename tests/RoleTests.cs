@@ -96,10 +96,9 @@ public class RoleTests : HostTest
         Open(Ghosts);
         var co = Set(walker, 6, 2);
         var sunflower = Roles("向日葵守护者")[2];
-        float x = sunflower.transform.position.x, left = x;
-        Assert.True(Until(4, () => { left = Math.Min(left, sunflower.transform.position.x); return Bitten(sunflower); }));
-        Until(0.3f, () => (left = Math.Min(left, sunflower.transform.position.x)) < x);
-        Assert.True(left < x); // knocked back, away from the biter
+        float x = sunflower.transform.position.x;
+        Assert.True(Until(4, () => Bitten(sunflower)));
+        Assert.True(Until(0.3f, () => sunflower.transform.position.x < x)); // knocked back, away from the biter
         Assert.Equal(70, Ab(sunflower).hp);
         if (co is 低阶史莱姆) Assert.NotEqual(Color.white, co.roleSkillCo.SM.skeleton.FindSlot("body").color);
         NoErrors();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -40,6 +41,16 @@ public class SimTests : HostTest
         if (!Find(Panel).activeSelf) ClickWorld(At("主城"));
         var p = FreeCell(build);
         Run($"drag {BuildCards}{SimMgr.Instance.simBuildConfList.FindIndex(c => c.simBuild.buildName == build)} {p.x} {p.y}");
+    }
+
+    /// <summary>A Sim level with a pasture built and two sheep added to it through its panel.</summary>
+    List<AnimalCo> TwoSheep()
+    {
+        SimLevel(2, "牧场");
+        Build("牧场");
+        ClickWorld(At("牧场"));
+        Run("click Sim/Canvas_Sim_UI/动物面板/羊", "click Sim/Canvas_Sim_UI/动物面板/羊");
+        return Find("Sim/动物").transform.Cast<Transform>().Select(t => t.GetComponent<AnimalCo>()).ToList();
     }
 
     void BuyWorker() => Run("click " + Worker, "click Canvas_Setting/确认/是");
@@ -231,12 +242,8 @@ public class SimTests : HostTest
     [Fact]
     public void AnimalsAddedToAPastureWanderMateAndDieOfAge()
     {
-        SimLevel(2, "牧场");
-        Build("牧场");
+        var sheep = TwoSheep();
         var pasture = At("牧场");
-        ClickWorld(pasture);
-        Run("click Sim/Canvas_Sim_UI/动物面板/羊", "click Sim/Canvas_Sim_UI/动物面板/羊");
-        var sheep = Find("Sim/动物").transform.Cast<Transform>().Select(t => t.GetComponent<AnimalCo>()).ToList();
         Assert.Equal(2, sheep.Count);
         Assert.Equal(2, AnimalMgr.Instance.animalList.Single(p => p.pasture == Find("Sim/建筑/牧场")).animalList.Count);
         var conf = Assets.Animals["羊"].simAnimal;
@@ -260,11 +267,7 @@ public class SimTests : HostTest
     [Fact]
     public void AnAnimalWhosePartnerDiesOnTheWayLooksAgainAndAPooledOneStartsClean()
     {
-        SimLevel(2, "牧场");
-        Build("牧场");
-        ClickWorld(At("牧场"));
-        Run("click Sim/Canvas_Sim_UI/动物面板/羊", "click Sim/Canvas_Sim_UI/动物面板/羊");
-        var sheep = Find("Sim/动物").transform.Cast<Transform>().Select(t => t.GetComponent<AnimalCo>()).ToList();
+        var sheep = TwoSheep();
         Run($"wait {Assets.Animals["羊"].simAnimal.marryTime}");
         for (int i = 0; i < 50 && sheep[0].animalStatus != AnimalStatus.前往交配; i++) Run("wait 0.1");
         Assert.Equal(AnimalStatus.前往交配, sheep[0].animalStatus);
