@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using System;
 using TMPro;
-using static VehicleConfData;
 using Random = UnityEngine.Random;
 
 /// <summary>
