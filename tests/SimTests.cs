@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The simulation beside the lanes (jobs 20-23) through the host's FightScene1 on the Sim levels.
+/// The simulation beside the lanes through the host's FightScene1 on the Sim levels.
 /// </summary>
 public class SimTests : HostTest
 {
