@@ -27,7 +27,7 @@ public class GameResMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// One entry per known name; repeated names are loaded once and unknown names are left out.
+    /// One entry per known name; repeated names are added once and unknown names are left out.
     /// </summary>
     public Dictionary<string, GameObject> RolePrefabList(List<string> roleNameList)
     {

@@ -98,7 +98,7 @@ public class GridMgr : MonoBehaviour {
                     grid = new Grid(i + "_" + j, go.gameObject, go.position, new Vector2(j, i), gridConfList[1], false, new List<GameObject>(),
                     new List<GameObject>());
                 }
-                // Every kept tile must carry a GridCo component, which is checked above as well.
+                // Every kept tile must carry a GridCo component.
                 go.GetComponent<GridCo>().grid = grid;
                 go.GetComponent<GridCo>().Init();
                 GridList.Add(grid);

@@ -150,7 +150,7 @@ public class RoleDropCardCo:MonoBehaviour,IDragHandler, IBeginDragHandler,IEndDr
         float ut = u * t;
         // Quadratic Bezier with the control point 4 units above the start. At t = 0.5 the point is
         // 0.25·start + 0.5·control + 0.25·end.
-        Vector3 controlPoint = start + Vector3.up * 4; // Object's start position + Vector3.up * controlPointOffsetY
+        Vector3 controlPoint = start + Vector3.up * 4;
         Vector3 point = uu * start + 2 * ut * controlPoint + tt * end;
         return point;
     }

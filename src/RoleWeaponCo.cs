@@ -89,7 +89,7 @@ public class RoleWeaponCo : MonoBehaviour
     }
 
     /// <summary>
-    /// Lower and further-right positions draw in front, with y weighted five times x: at (1, 2) the
+    /// Lower and further-left positions draw in front, with y weighted five times x: at (1, 2) the
     /// order is -1100.
     /// </summary>
     public int ChangeSort(float x, float y)

@@ -138,7 +138,7 @@ public class WeaponCo : MonoBehaviour
             owner.GetComponent<RoleCo>().roleWeaponCo.roleWeaponList.Remove(gameObject);
         }
 
-        // The slot is cleared last because the code above still reads owner and roleWeaponBody.
+        // The slot is cleared last because the code above still reads owner.
         roleWeaponBody.hasWeapon = false;
         roleWeaponBody.weaponGo = null;
         owner = null;

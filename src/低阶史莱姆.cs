@@ -17,7 +17,7 @@ public class 低阶史莱姆: RoleCo
     public override void Start()
     {
         base.Start();
-        // Starting with the cooldown full so the first bite is not instant on spawn.
+        // Starting with the cooldown full so the first bite is ready at once on spawn.
         roleSkillCo.skillList[0].skillCDCur = roleSkillCo.skillList[0].skillCDMax;//0技能为攻击
         // Each instance gets its own random body tint, three channels in 0 to 1.
         rolePlayer.GetComponent<Spine.Unity.SkeletonMecanim>().skeleton.FindSlot("body").SetColor(new Color(UnityEngine.Random.Range(0f, 1f), UnityEngine.Random.Range(0f, 1f), UnityEngine.Random.Range(0f, 1f)));//随机身体颜色

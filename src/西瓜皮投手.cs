@@ -10,7 +10,7 @@ public class 西瓜皮投手 : RoleCo
     public override void Start()
     {
         base.Start();
-        // Starting with the cooldown full makes the first shot wait a whole cycle.
+        // Starting with the cooldown full makes the first shot ready at once.
         roleSkillCo.skillList[0].skillCDCur = roleSkillCo.skillList[0].skillCDMax;
         mode = "green";
         ChangeMode(mode);
