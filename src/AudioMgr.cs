@@ -54,9 +54,7 @@ public class AudioMgr : MonoBehaviour
             return;
         }
 
-        // The new list is overwritten at once by the lookup.
-        List<AudioClip> _audioClipList = new();
-        _audioClipList = audioConf.AudioTypeConfList.FirstOrDefault(_audioTypeConf => _audioTypeConf.audioType == audioType).audioClipList;
+        List<AudioClip> _audioClipList = audioConf.AudioTypeConfList.FirstOrDefault(_audioTypeConf => _audioTypeConf.audioType == audioType).audioClipList;
         
         GameObject _audioObj = PoolMgr.Instance.GetObj(AudioPrefab);// 创建之前AudioPrefab的音频播放器实例
         _audioObj.transform.SetParent(GameMgr.instance.tempGo.transform);

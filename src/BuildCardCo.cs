@@ -172,7 +172,7 @@ public class BuildCardCo:CardCo
         if (cd >= 0)
         {
             CDMask.SetActive(true);
-            CDMask.GetComponent<Image>().fillAmount = cd / simBuildConf.cardCD * 1;
+            CDMask.GetComponent<Image>().fillAmount = cd / simBuildConf.cardCD;
         }
         else
         {

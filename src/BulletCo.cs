@@ -76,7 +76,7 @@ public class BulletCo : MonoBehaviour
         bulletGo = transform.GetChild(0).gameObject;
         anim = bulletGo.GetComponent<Animator>();
 
-        bulletGo.gameObject.SetActive(true);
+        bulletGo.SetActive(true);
 
         if(hitVFX != null) 
         {
@@ -128,7 +128,7 @@ public class BulletCo : MonoBehaviour
                     Vector3 pos = bullet.isParabola ? damage.attacker.transform.position : transform.position;
                     targetPos = pos + new Vector3(bullet.flyDis, 0, 0);
                 } else if(damage.attacker.tag == "team2") {
-                    Vector3 pos = targetPos = bullet.isParabola ? damage.attacker.transform.position : transform.position;
+                    Vector3 pos = bullet.isParabola ? damage.attacker.transform.position : transform.position;
                     this.targetPos = pos - new Vector3(bullet.flyDis, 0, 0);
                 }
             } else if(damage.aim) {
@@ -201,7 +201,7 @@ public class BulletCo : MonoBehaviour
         Vector3 pos = Vector3.Lerp(startPos, endPos, dis) + height * Vector3.up; //按照进度计算子弹轨迹
         // The angle is taken before the position is assigned, so it is the direction of this
         // frame's step, in degrees.
-        float angle = (Mathf.Atan2(pos.y - transform.position.y, pos.x - transform.position.x) * 180) / 3.1415927f; //计算此刻下的轨迹角度
+        float angle = (Mathf.Atan2(pos.y - transform.position.y, pos.x - transform.position.x) * 180) / Mathf.PI; //计算此刻下的轨迹角度
         transform.position = pos;
 
         //飞行过半后进入下行阶段
@@ -330,7 +330,7 @@ public class BulletCo : MonoBehaviour
         if(anim) {
             int hitStateHash = Animator.StringToHash("hit");
 
-            bool hasHitState = anim.GetComponent<Animator>().HasState(0, hitStateHash);
+            bool hasHitState = anim.HasState(0, hitStateHash);
 
             if(hasHitState) {
                 anim.SetTrigger("hit");

@@ -159,8 +159,7 @@ public class EnemyMgr : MonoBehaviour
                 }
                 // Each spawn waits a random 0 to 0.3 seconds, so one wave's enemies arrive spread
                 // out.
-                float persent = UnityEngine.Random.Range(0 , 0.3f);
-                yield return new WaitForSeconds(persent);
+                yield return new WaitForSeconds(UnityEngine.Random.Range(0 , 0.3f));
             }
         }
         // Only the final wave marks waveEnd; earlier waves leave it false.
@@ -181,7 +180,7 @@ public class EnemyMgr : MonoBehaviour
         if (roleAbConf.roleTypeList.Contains(RoleTypeType.Boss))
         {
             // Bosses appear at the middle grid of the last column, 2 units to the left of it.
-            genPos = GridMgr.instance.lastColumnGridList[(int)(GridMgr.instance.lastColumnGridList.Count / 2f)].pos - new Vector3(2f, 0, 0);
+            genPos = GridMgr.instance.lastColumnGridList[GridMgr.instance.lastColumnGridList.Count / 2].pos - new Vector3(2f, 0, 0);
         }
         else
         {
@@ -308,8 +307,7 @@ public class EnemyMgr : MonoBehaviour
                 GenEnemy(enemyDic[selectedWaveRole.roleName], selectedWaveRole, weaponList);
             }
 
-            float persent = UnityEngine.Random.Range(0, 0.3f);
-            yield return new WaitForSeconds(persent);
+            yield return new WaitForSeconds(UnityEngine.Random.Range(0, 0.3f));
         }
     }
 
@@ -349,7 +347,7 @@ public class EnemyMgr : MonoBehaviour
             waveTime = levelConf.waveList[levelConf.waveList.Count - 1].waveTime;
         }
         // Min caps the fill at 1 once time passes the last wave.
-        GameWaveFillGo.GetComponent<Image>().fillAmount = Mathf.Min(time, waveTime) / waveTime * 1f;
+        GameWaveFillGo.GetComponent<Image>().fillAmount = Mathf.Min(time, waveTime) / waveTime;
         for (int i = 0; i < enemyIconList.Count; i++)
         {
             // An icon fades 5 seconds after its wave time. The alpha == 1 check keeps the fade

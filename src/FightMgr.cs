@@ -622,7 +622,7 @@ public class FightMgr : MonoBehaviour
                     }
 
                 }
-                role_temp.transform.position = xyz / (float)role_temp.GetComponent<RoleCo>().roleMoveCo.bottomPos.Count;
+                role_temp.transform.position = xyz / role_temp.GetComponent<RoleCo>().roleMoveCo.bottomPos.Count;
             }
 
             role_temp.GetComponent<RoleCo>().Init();

@@ -18,7 +18,7 @@ public class MainMenuMgr : MonoBehaviour
     {
         time = 0;
         mercuryImg.GetComponent<CanvasGroup>().alpha = 0;
-        mercuryImg.gameObject.SetActive(false);
+        mercuryImg.SetActive(false);
         finish = false;
     }
 
@@ -27,9 +27,9 @@ public class MainMenuMgr : MonoBehaviour
         time += Time.deltaTime;
         // After 60 seconds on the menu the image fades in once; finish stops it returning after
         // the unlock.
-        if (time >= 60f && !mercuryImg.gameObject.activeSelf && !finish)
+        if (time >= 60f && !mercuryImg.activeSelf && !finish)
         {
-            mercuryImg.gameObject.SetActive(true);
+            mercuryImg.SetActive(true);
             mercuryImg.GetComponent<CanvasGroup>().DOFade(1, 2);
         }
     }
@@ -63,7 +63,7 @@ public class MainMenuMgr : MonoBehaviour
 
 
             // The image fades out over 2 seconds and is then deactivated.
-            mercuryImg.GetComponent<CanvasGroup>().DOFade(0, 2).OnComplete(() => mercuryImg.gameObject.SetActive(false));
+            mercuryImg.GetComponent<CanvasGroup>().DOFade(0, 2).OnComplete(() => mercuryImg.SetActive(false));
         }
     }
 }

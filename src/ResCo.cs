@@ -63,12 +63,12 @@ public class ResCo : MonoBehaviour
         float minusT = 1 - t;
         float squaredT = t * t;
         float squaredMinusT = minusT * minusT;
-        float mixedProduct1 = minusT * t;
+        float mixedProduct = minusT * t;
         // Quadratic Bezier with its control point 4 units above start: at t = 0.5 the point is
-        // 0.25·start + 0.5·(start + up·4) + 0.25·end, peaking near 2 units over the start-end
-        // midpoint.
-        Vector3 halfPoint = start + Vector3.up * 4;
-        return squaredMinusT * start + 2 * mixedProduct1 * halfPoint + squaredT * end;
+        // 0.25·start + 0.5·(start + up·4) + 0.25·end, 2 units above the point a quarter of the way
+        // from start to end.
+        Vector3 controlPoint = start + Vector3.up * 4;
+        return squaredMinusT * start + 2 * mixedProduct * controlPoint + squaredT * end;
     }
 
     public void GenUIGo()
@@ -76,13 +76,13 @@ public class ResCo : MonoBehaviour
         Vector3 worldPosition = this.transform.position;
         // Converts to screen pixels because the UI copy is placed by world position in a
         // screen-space canvas.
-        Vector2 anchoredPosition = RectTransformUtility.WorldToScreenPoint(GameMgr.instance.MainCamera, worldPosition);
+        Vector2 screenPosition = RectTransformUtility.WorldToScreenPoint(GameMgr.instance.MainCamera, worldPosition);
         GameObject go = PoolMgr.Instance.GetObj(ResMgr.Instance.resUIGo);
         go.transform.parent = GameMgr.instance.tempUIGo.transform;
         go.GetComponent<ResUICo>().simRes = simRes;
         go.GetComponent<ResUICo>().Init();
         RectTransform rectTransform = go.GetComponent<RectTransform>();
-        rectTransform.position = anchoredPosition;
+        rectTransform.position = screenPosition;
 
         rectTransform.anchorMin = new Vector2(0.5f, 0.5f);
         rectTransform.anchorMax = new Vector2(0.5f, 0.5f);

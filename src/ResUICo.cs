@@ -36,21 +36,21 @@ public class ResUICo : MonoBehaviour
 
     public void FlyTo()
     {
-        float xDirection = 0;
+        float slotIndex = 0;
         // Slot offset per type: none 0, food 1, wood 2, each 200 units right, so wood lands 400 +
         // 40 right of the counter origin.
         if (simRes.simResType == SimResType.空)
         {
-            xDirection = 0;
+            slotIndex = 0;
         }
         else if (simRes.simResType == SimResType.食物)
         {
-            xDirection = 1f;
+            slotIndex = 1f;
 
         }
         else if (simRes.simResType == SimResType.木头)
         {
-            xDirection = 2f;
+            slotIndex = 2f;
         }
 
         RectTransform rt = GetComponent<RectTransform>();
@@ -62,7 +62,7 @@ public class ResUICo : MonoBehaviour
         float deskToLeft = 1280;
         float deskTopDown = 720;
 
-        Vector2 target = new Vector2(-deskToLeft, deskTopDown) + ResMgr.Instance.resCostGo.GetComponent<RectTransform>().anchoredPosition + new Vector2(200, 0) * xDirection + new Vector2(40, 0);
+        Vector2 target = new Vector2(-deskToLeft, deskTopDown) + ResMgr.Instance.resCostGo.GetComponent<RectTransform>().anchoredPosition + new Vector2(200, 0) * slotIndex + new Vector2(40, 0);
         // Starts at zero scale so the 0.1 s scale tween makes it pop in.
         rt.localScale = Vector3.zero;
         CanvasGroup canvasGroup = rt.GetComponent<CanvasGroup>();

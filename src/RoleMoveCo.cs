@@ -34,7 +34,7 @@ public class RoleMoveCo : MonoBehaviour
     public Material insideMaterial;
     public Material outsideMaterial;
     /// <summary>
-    /// Random offset in [-0.15, 0), so units on the same tile sit at slightly different heights
+    /// Random offset in [-0.15, 0], so units on the same tile sit at slightly different heights
     /// instead of overlapping exactly.
     /// </summary>
     void Start()
@@ -272,30 +272,28 @@ public class RoleMoveCo : MonoBehaviour
             team = "team1";
         }
 
-        Vector3 plane = Vector3.zero;
-        Vector3 normal = Vector3.zero;
+        Vector3 rayStart = Vector3.zero;
+        Vector3 rayAim = Vector3.zero;
         Vector3 direction = Vector3.zero;
         float rayLenth = 0f;
 
         GameObject nearestAim = null;
-        List<(Vector3, Vector3, float)> list = new(); // 定义一个存储 Vector3 元组的列表
-
-        list = roleCo.ReturnAppointDirection(index);
+        List<(Vector3, Vector3, float)> list = roleCo.ReturnAppointDirection(index); // 定义一个存储 Vector3 元组的列表
 
         float minDistance = float.MaxValue;
         for (int i = 0; i < list.Count; i++)
         {
             (Vector3, Vector3, float) point = list[i];
-            plane = point.Item1;
-            normal = point.Item2;
+            rayStart = point.Item1;
+            rayAim = point.Item2;
             rayLenth = point.Item3;
             // Direction runs from the first point toward the second; the length comes from the
             // tuple rather than from the distance between the points.
-            direction = (normal - plane).normalized;
+            direction = (rayAim - rayStart).normalized;
 
             int layerMask = LayerMask.GetMask("Role");
             // 射线检测
-            RaycastHit[] hits = Physics.RaycastAll(plane, direction, rayLenth, layerMask);
+            RaycastHit[] hits = Physics.RaycastAll(rayStart, direction, rayLenth, layerMask);
             if (hits.Length != 0)
             {
                 foreach (RaycastHit hit in hits)
@@ -414,15 +412,15 @@ public class RoleMoveCo : MonoBehaviour
             // something comes into range.
             if (aim == null || (aim != null && Vector3.Distance(transform.position, aim.transform.position) >= moveMinDis))
             {
-                float g = 0;
+                float speedRate = 0;
                 if (roleMoveStatus == RoleMoveStatus.水中)
                 {
                     // Water slows movement to 80%: speed 5 gives 4 units/sec.
-                    g = 0.8f;
+                    speedRate = 0.8f;
                 }
                 else
                 {
-                    g = 1f;
+                    speedRate = 1f;
                 }
                 // Speed jitter of ±10% is rolled only when a run starts, not every frame, so speed
                 // stays steady during a stride.
@@ -434,12 +432,12 @@ public class RoleMoveCo : MonoBehaviour
                 if (tag == "team1")
                 {
                     roleCo.anim.SetBool("run", true);
-                    transform.Translate(new Vector2(1, 0) * Time.deltaTime * speed_random * g);
+                    transform.Translate(new Vector2(1, 0) * Time.deltaTime * speed_random * speedRate);
                 }
                 else if (tag == "team2")
                 {
                     roleCo.anim.SetBool("run", true);
-                    transform.Translate(new Vector2(-1, 0) * Time.deltaTime * speed_random * g);
+                    transform.Translate(new Vector2(-1, 0) * Time.deltaTime * speed_random * speedRate);
                 }
             }
             else

@@ -460,9 +460,9 @@ public class RoleSkillCo : MonoBehaviour
             // the stack counts, so times 2 and 3 with counts 1 and 1 become time 3, count 2.
             if (roleCo.roleAbCo.roleStatusList.Any(_status => _status.roleStatusType == damage.roleStatusList[i].roleStatusType))
             {
-                var matchingEvent = roleCo.roleAbCo.roleStatusList.FirstOrDefault(_status => _status.roleStatusType == damage.roleStatusList[i].roleStatusType);
-                matchingEvent.statusTime = Mathf.Max(matchingEvent.statusTime, damage.roleStatusList[i].statusTime);
-                matchingEvent.statusNum += damage.roleStatusList[i].statusNum;
+                var existingStatus = roleCo.roleAbCo.roleStatusList.FirstOrDefault(_status => _status.roleStatusType == damage.roleStatusList[i].roleStatusType);
+                existingStatus.statusTime = Mathf.Max(existingStatus.statusTime, damage.roleStatusList[i].statusTime);
+                existingStatus.statusNum += damage.roleStatusList[i].statusNum;
             }
             else
             {
@@ -485,11 +485,11 @@ public class RoleSkillCo : MonoBehaviour
         // recorded.
         if (roleStatus.roleStatusType == RoleStatusType.黄油 && !roleCo.roleAbCo.roleAb.roleSpecialTypeList.Contains(RoleSpecialType.防控))
         {
-            GameObject roleStatus1 = PoolMgr.Instance.GetObj(Resources.Load<GameObject>("SpecialVFX/黄油特效/黄油特效"));
-            roleStatus1.transform.parent = roleCo.roleRole.transform;
-            roleStatus1.transform.position = transform.position;
-            roleStatus1.transform.GetChild(0).GetComponent<MeshRenderer>().sortingOrder = roleCo.roleWeaponCo.ChangeSortOnlyY(transform.position.x, transform.position.y); ;
-            roleStatus1.name = "黄油特效";
+            GameObject butterVfx = PoolMgr.Instance.GetObj(Resources.Load<GameObject>("SpecialVFX/黄油特效/黄油特效"));
+            butterVfx.transform.parent = roleCo.roleRole.transform;
+            butterVfx.transform.position = transform.position;
+            butterVfx.transform.GetChild(0).GetComponent<MeshRenderer>().sortingOrder = roleCo.roleWeaponCo.ChangeSortOnlyY(transform.position.x, transform.position.y); ;
+            butterVfx.name = "黄油特效";
         }
     }
 
@@ -588,7 +588,7 @@ public class RoleSkillCo : MonoBehaviour
         aim.transform.position = endPoint;
         aim.transform.rotation = Quaternion.Euler(0f, aim.transform.eulerAngles.y, rotationAngle); // 旋转角度
 
-        // FadeOut destroys the whole unit after one second, ending every part's flight together.
+        // Each landed part starts a 1 s FadeOut; the first to end destroys the whole unit.
         StartCoroutine(FadeOut(1f));
     }
 

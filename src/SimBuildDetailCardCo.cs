@@ -46,11 +46,11 @@ public class SimBuildDetailCardCo : MonoBehaviour
             }
             else
             {
-                GameObject resGodic = Instantiate(ResNumGo);
-                resGodic.transform.SetParent(BuildAbGo.transform);
+                GameObject resGo = Instantiate(ResNumGo);
+                resGo.transform.SetParent(BuildAbGo.transform);
                 // Scale reset after reparenting so the new row keeps the parent's layout size.
-                resGodic.transform.localScale = new Vector3(1, 1, 1);
-                RoleCardResCostGo resCostGo = new RoleCardResCostGo(simBuildConf.simBuild.simBuildReturnResList[i].simResType, resGodic, resGodic.transform.Find("花费数值").GetComponent<TMP_Text>());
+                resGo.transform.localScale = new Vector3(1, 1, 1);
+                RoleCardResCostGo resCostGo = new RoleCardResCostGo(simBuildConf.simBuild.simBuildReturnResList[i].simResType, resGo, resGo.transform.Find("花费数值").GetComponent<TMP_Text>());
                 resCostGo.resCostText.text = simBuildConf.simBuild.simBuildReturnResList.Where(_res => _res.simResType == resCostGo.simResType).FirstOrDefault().resNum.ToString();
                 resCostGo.resCostGo.transform.Find("图标").GetComponent<Image>().sprite = ResMgr.Instance.simResTypeConf.simResTypeList.Where(_res => _res.resType == simBuildConf.simBuild.simBuildReturnResList[i].simResType).FirstOrDefault().img;
                 roleCardResCostGoList.Add(resCostGo);

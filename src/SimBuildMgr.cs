@@ -61,13 +61,12 @@ public class SimBuildMgr : MonoBehaviour
         {
             for (int i = 0; i < EnemyMgr.Instance.levelConf.simInitBuildConf.simBuildConfList.Count; i++)
             {
-                GameObject simBuildGodic = null;
-                simBuildGodic = Instantiate(EnemyMgr.Instance.levelConf.simInitBuildConf.simBuildConfList[i].simBuild.buildGo);
-                simBuildGodic.transform.SetParent(SimMgr.Instance.BuildGo.transform);
-                simBuildGodic.transform.rotation = SimMgr.Instance.BuildGo.transform.rotation;
-                simBuildGodic.name = EnemyMgr.Instance.levelConf.simInitBuildConf.simBuildConfList[i].simBuild.buildGo.name;
+                GameObject simBuildGo = Instantiate(EnemyMgr.Instance.levelConf.simInitBuildConf.simBuildConfList[i].simBuild.buildGo);
+                simBuildGo.transform.SetParent(SimMgr.Instance.BuildGo.transform);
+                simBuildGo.transform.rotation = SimMgr.Instance.BuildGo.transform.rotation;
+                simBuildGo.name = EnemyMgr.Instance.levelConf.simInitBuildConf.simBuildConfList[i].simBuild.buildGo.name;
 
-                tempInitBuildList.Add(simBuildGodic);
+                tempInitBuildList.Add(simBuildGo);
             }
 
         }

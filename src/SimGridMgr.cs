@@ -62,20 +62,18 @@ public class SimGridMgr : MonoBehaviour
         }
         // Each child of a row root becomes one cell; cells are assumed to sit 2 world units apart,
         // so offsets are halved.
-        for (int index1 = 0; index1 < gridRowList.Count; index1++)
+        for (int rowIndex = 0; rowIndex < gridRowList.Count; rowIndex++)
         {
-            int index = 0;
-            foreach (Transform child in gridRowList[index1].transform)
+            foreach (Transform child in gridRowList[rowIndex].transform)
             {
-                Vector3 clonePos = new Vector3(child.transform.position.x, child.transform.position.y, 0) - minPos;
+                Vector3 offset = new Vector3(child.transform.position.x, child.transform.position.y, 0) - minPos;
                 // Name is "y_x" in cell units, e.g. offset (4, 6) gives gridPos (2, 3) and name
                 // "3_2"; off-step positions give fractions.
-                SimGrid gridRowGo = new SimGrid((clonePos.y / 2) + "_" + (clonePos.x / 2), child.gameObject, child.position, new Vector2(clonePos.x / 2, clonePos.y / 2), false);
+                SimGrid simGrid = new SimGrid((offset.y / 2) + "_" + (offset.x / 2), child.gameObject, child.position, new Vector2(offset.x / 2, offset.y / 2), false);
                 // Links the scene cell back to its data so clicks on the cell can find it; needs a
                 // SimGridCo on every cell.
-                gridRowGo.gridGo.GetComponent<SimGridCo>().simGrid = gridRowGo;
-                GridList.Add(gridRowGo);
-                index++;
+                simGrid.gridGo.GetComponent<SimGridCo>().simGrid = simGrid;
+                GridList.Add(simGrid);
             }
         }
     }

@@ -9,7 +9,7 @@ public class 巨犬精灵 : RoleCo
     /// Dash target, computed by JudgeSpecialAim for skill 1 and read by ReleaseSkill, so the check
     /// must run before the release.
     /// </summary>
-    Vector3 endPos = Vector2.zero;
+    Vector3 endPos = Vector3.zero;
     public override void Start()
     {
         base.Start();

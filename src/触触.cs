@@ -19,30 +19,30 @@ public class 触触 : RoleCo
     {
         if (index == 0)
         {
-            GameObject _rolePlayer = roleSkillCo.SkillJudgeDisReturnGo(index);
+            GameObject _target = roleSkillCo.SkillJudgeDisReturnGo(index);
             GameObject _chushou = PoolMgr.Instance.GetObj(chushou);
             _chushou.transform.parent = GameMgr.instance.tempGo.transform;
-            Vector3 _vector = _rolePlayer.transform.position;
+            Vector3 _aimPos = _target.transform.position;
             // The tentacle sits at the x of the target but just above its cell's y. This assumes
             // the target stands on a grid cell.
-            Vector3 _pos = GridMgr.instance.GetGridByPos(_rolePlayer.transform.position).pos;
-            Vector3 _targetPos = new Vector3(_vector.x, _pos.y + 0.1f, _vector.z);
+            Vector3 _pos = GridMgr.instance.GetGridByPos(_target.transform.position).pos;
+            Vector3 _targetPos = new Vector3(_aimPos.x, _pos.y + 0.1f, _aimPos.z);
             _chushou.transform.position = _targetPos;
             _chushou.transform.GetComponent<MeshRenderer>().sortingOrder = roleWeaponCo.ChangeSortOnlyY(_targetPos.x, _targetPos.y);
-            _rolePlayer.GetComponent<RoleCo>().roleMoveCo.forceMoving = true;
+            _target.GetComponent<RoleCo>().roleMoveCo.forceMoving = true;
             // 30% chance to drag the target and its rolePlayer under at once, a kill with no death
             // animation; otherwise the target is held in place and bitten after 0.5 s.
             if (GameMgr.instance.RandomBool(30))
             {
-                StartCoroutine(roleMoveCo.ForceMoveTime(_rolePlayer,_rolePlayer.transform.position,1));
-                StartCoroutine(roleMoveCo.ForceMoveTime(_rolePlayer.GetComponent<RoleCo>().rolePlayer,_rolePlayer.GetComponent<RoleCo>().rolePlayer.transform.position - new Vector3(0,0.5f,0),1));
-                _rolePlayer.GetComponent<RoleCo>().roleSkillCo.dieAnimDisable = true;
-                _rolePlayer.GetComponent<RoleCo>().roleSkillCo.Die();
+                StartCoroutine(roleMoveCo.ForceMoveTime(_target,_target.transform.position,1));
+                StartCoroutine(roleMoveCo.ForceMoveTime(_target.GetComponent<RoleCo>().rolePlayer,_target.GetComponent<RoleCo>().rolePlayer.transform.position - new Vector3(0,0.5f,0),1));
+                _target.GetComponent<RoleCo>().roleSkillCo.dieAnimDisable = true;
+                _target.GetComponent<RoleCo>().roleSkillCo.Die();
             }
             else
             {
-                StartCoroutine(roleMoveCo.ForceMoveTime(_rolePlayer,_rolePlayer.transform.position,1));
-                Damage _damage = new(gameObject, _rolePlayer, roleAbCo.roleAb.damage, roleAbCo.roleAb.knockBack,DamageType.近战);
+                StartCoroutine(roleMoveCo.ForceMoveTime(_target,_target.transform.position,1));
+                Damage _damage = new(gameObject, _target, roleAbCo.roleAb.damage, roleAbCo.roleAb.knockBack,DamageType.近战);
                 StartCoroutine(ToolMgr.Instance.RunActionIESecond(0.5f, (() =>
                 {
                     roleSkillListCo.NormalAttack(_damage);
