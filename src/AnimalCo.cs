@@ -127,19 +127,16 @@ public class AnimalCo : MonoBehaviour
 
     public void GoMarry()//前往交配
     {
-        if (animalStatus != AnimalStatus.前往交配 || marryAim == null || marryAim.GetComponent<AnimalCo>().die)
+        // With no living partner yet (or the one walked to died), flag readiness and ask the
+        // manager to pair; pairing only succeeds with another animal already flagged ready.
+        if (marryAim == null || marryAim.GetComponent<AnimalCo>().die)
         {
-            // With no living partner yet (or the one walked to died), flag readiness and ask the
-            // manager to pair; pairing only succeeds with another animal already flagged ready.
-            if (marryAim == null || marryAim.GetComponent<AnimalCo>().die)
-            {
-                StopDoTween();
-                Shake();
-                marryAim = null;
-                readyMarry = true;
-                FindMarryAim();
-                return;
-            }
+            StopDoTween();
+            Shake();
+            marryAim = null;
+            readyMarry = true;
+            FindMarryAim();
+            return;
         }
 
         if (marryAim != null && !marryAim.GetComponent<AnimalCo>().die)

@@ -238,9 +238,10 @@ public class EnemyMgr : MonoBehaviour
             // Overflow waves number on from the last list index. For example, with two entries, the
             // last levelTime at 60 and levelTimeAdd 30, time 95 gives 1 + (95 - 60) / 30 truncated,
             // 2. A new value starts one more wave.
-            if (waveID != levelEndlessConf.endlessWaveList.Count - 1 + (int)((time - levelEndlessConf.endlessWaveList[levelEndlessConf.endlessWaveList.Count - 1].levelTime) / levelEndlessConf.levelTimeAdd))
+            int _overflowWaveId = levelEndlessConf.endlessWaveList.Count - 1 + (int)((time - levelEndlessConf.endlessWaveList[levelEndlessConf.endlessWaveList.Count - 1].levelTime) / levelEndlessConf.levelTimeAdd);
+            if (waveID != _overflowWaveId)
             {
-                waveID = levelEndlessConf.endlessWaveList.Count - 1 + (int)((time - levelEndlessConf.endlessWaveList[levelEndlessConf.endlessWaveList.Count - 1].levelTime) / levelEndlessConf.levelTimeAdd);
+                waveID = _overflowWaveId;
                 // The budget grows by levelLvAdd for each step of waveID, starting from the last
                 // entry's levelMaxLv.
                 curEndlessLevelLV = levelEndlessConf.endlessWaveList[levelEndlessConf.endlessWaveList.Count - 1].levelMaxLv + ((waveID - (levelEndlessConf.endlessWaveList.Count - 1)) * levelEndlessConf.levelLvAdd);

@@ -100,7 +100,8 @@ public class RoleAbCo : MonoBehaviour
                 case RoleStatusType.冰冻:
                     if (roleCo.roleAbCo.roleAb.roleSpecialTypeList.Contains(RoleSpecialType.防冰))
                     {
-                        // An immune unit drops the status; as below, the one after it waits for the next frame.
+                        // An immune unit drops the status; as below, the one after it waits for the
+                        // next frame.
                         roleStatusList.Remove(status);
                         break;
                     }
